@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{
+	float deltaTime = 0.0f;
+
+
+	void Start(){
+		Application.targetFrameRate = 60;
+	}
+
+	void Update()
+	{
+		// Exponential smoothing: each frame moves 10% toward the latest frame time.
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+	}
+
+	void OnGUI()
+	{
+		int w = Screen.width, h = Screen.height;
+
+		GUIStyle style = new GUIStyle();
+
+		Rect rect = new Rect(0, 0, w, h * 2 / 100);
+		style.alignment = TextAnchor.UpperLeft;
+		// The font size is 2% of screen height.
+		style.fontSize = h * 2 / 100;
+		style.normal.textColor = Color.white;
+		float msec = deltaTime * 1000.0f;
+		float fps = 1.0f / deltaTime;
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+
+		GUI.Label(rect, text, style);
+	}
+}

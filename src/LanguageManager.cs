@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps one loaded table per text asset under Resources/Languages and the name of the chosen
+/// language.
+/// </summary>
+public class LanguageManager : MonoBehaviour
+{
+	public static LanguageManager Instance { get; private set; }
+    public List<LanguageData> datas { get; private set; }
+
+    public string currentLanguage { get; private set; }
+
+    void Awake()
+	{
+		Instance = this;
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+        // When no text assets are found, Start returns early and datas stays null, so callers must
+        // check it.
+        UnityEngine.Object[] file = Resources.LoadAll("Languages", typeof(TextAsset));
+
+        if (file.Length == 0) return;
+
+        datas = new List<LanguageData>();
+
+        foreach (var f in file)
+        {
+            datas.Add(new LanguageData(f as TextAsset));
+        }
+    }
+
+	public void ChangeLanguage(string language)
+	{
+		currentLanguage = language;
+	}
+
+    public class LanguageData
+    {
+        public LanguageData(TextAsset asset)
+        {
+            this.language = asset.name;
+            this.data = new Dictionary<string, string>();
+
+            // Splits only on the platform newline, so a file saved with other line endings stays
+            // one line.
+            string[] data = asset.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+
+            foreach (string d in data)
+            {
+                if (!d.Contains("|")) continue;
+
+                string[] keyValue = d.Split(new string[] { "|" }, StringSplitOptions.None);
+                // Text after a second "|" is dropped, and a repeated key throws from
+                // Dictionary.Add and stops loading.
+                this.data.Add(keyValue[0], keyValue[1]);
+            }
+
+
+        }
+
+        public string language { get; private set; }
+        public Dictionary<string, string> data { get; private set; }
+    }
+}
+
+public static class ActiveObjs
+{
+    public static void Active(this GameObject[] objs,bool active)
+    {
+        foreach(GameObject obj in objs)
+        {
+            obj.SetActive(active);
+        }
+    }
+}
