@@ -30,8 +30,7 @@ public class Bullet : MonoBehaviour
     }
 
     /// <summary>
-    /// Projectile setup; rb is only fetched here, so Update reads a null rb unless this overload
-    /// ran first.
+    /// Projectile setup.
     /// </summary>
     public void setData(int d, int aP,Vector2 direction,float force,int enemyLayer,bool pushBack)
     {
@@ -56,6 +55,7 @@ public class Bullet : MonoBehaviour
         this.d = d;
         this.aP = aP;
         layer = enemyLayer;
+        rb = GetComponent<Rigidbody2D>();
         damageOverTime = true;
         // Two seconds outlives the four ticks at 0.25 s each, so every tick runs.
         Destroy(gameObject, 2f);

@@ -22,7 +22,7 @@ public class ChooseGeneral : MonoBehaviour
     public Transform generalInfo;
     public void ChooseBoss()
     {
-        Transform info = generalInfo.GetChild(1);
+        Transform info = this.generalInfo.GetChild(1);
         Text generalName = info.GetChild(1).GetComponent<Text>();
         Text generalInfo = info.GetChild(2).GetComponent<Text>();
         Button warButton = info.GetChild(0).GetComponent<Button>();

@@ -24,8 +24,9 @@ public class DoubleRewardEffect : MonoBehaviour
     public void initx2rewarded()
     {
         GetComponent<Animator>().enabled = false;
-        // This only changes the label; the amount actually granted comes from
-        // EndGamePanel.GetReward, e.g. a reward of 12 shows "+24".
+        // Pays the second reward through EndGamePanel.GetReward, so the label matches the total
+        // granted, e.g. a reward of 12 shows "+24".
+        egp.GetReward();
         contentText.text = "+" + egp.reward * 2;
         iTween.MoveTo(contentText.transform.parent.gameObject,iTween.Hash("position",new Vector3(contentText.transform.parent.position.x + 1.234f,contentText.transform.parent.position.y),"time",1f,"ignoretimescale",true));
         disableGO.SetActive(false);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 
-public enum SoldierClass{swordsman,archer,cavalry, boss,turret}
+public enum SoldierClass{dausi,xathu,xuyengiap,phuthuy,tank,fly, boss,turret}
 public class HireSoldierButton : MonoBehaviour
 {
     public SoldierClass soldierClass;

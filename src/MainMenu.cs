@@ -304,8 +304,8 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	IEnumerator close2() {
-		// Hides on step 1 although open2 shows these on step 0.
-		if (Tutorials.Instance.tutorials == 1) {
+		// Hides on step 0, the step on which open2 shows these.
+		if (Tutorials.Instance.tutorials == 0) {
 			foreach (GameObject g in tuto2) {
 				g.SetActive(false);
 			}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
-using Facebook.Unity;
 using Firebase.RemoteConfig;
 using System;
 using System.Threading.Tasks;

@@ -1,0 +1,1 @@
+public enum AttackType { BulletAttack, SecondWeaponBulletAttack, SecondWeaponAttack, NoneBulletAttack, EnlargementAttack, PoisonAttack, FireAttack, DiveAttack, FreezeAttack, AreaAttack, WalkStep }

@@ -1,0 +1,31 @@
+// Stands in for Unity Ads (UnityEngine.Advertisements): no ad can play here, so every shown ad counts as watched to the end.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string gameId)
+        {
+            isInitialized = true;
+            Debug.Log("Unity Ads initialized: " + gameId);
+        }
+
+        public static bool IsReady(string placementId = null) => true;
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            Debug.Log("Unity Ads: rewarded video " + placementId + " watched to the end");
+            options?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+    }
+}
