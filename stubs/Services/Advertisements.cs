@@ -12,20 +12,12 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-
-        public static void Initialize(string gameId)
-        {
-            isInitialized = true;
-            Debug.Log("Unity Ads initialized: " + gameId);
-        }
-
-        public static bool IsReady(string placementId = null) => true;
+        public static void Initialize(string gameId) => Debug.Log("Unity Ads initialized: " + gameId);
 
         public static void Show(string placementId, ShowOptions options)
         {
             Debug.Log("Unity Ads: rewarded video " + placementId + " watched to the end");
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options.resultCallback(ShowResult.Finished);
         }
     }
 }

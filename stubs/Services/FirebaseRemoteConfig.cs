@@ -10,7 +10,7 @@ namespace Firebase.RemoteConfig
 {
     public enum LastFetchStatus { Success, Failure, Pending }
 
-    public enum FetchFailureReason { Invalid, Throttled, Error }
+    public enum FetchFailureReason { Throttled, Error }
 
     public class ConfigInfo
     {

@@ -273,6 +273,7 @@ namespace UnityEngine
             finally { building = wasBuilding; }
             copy.prefab = false;
             copy.kept = false;
+            copy.name += "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
