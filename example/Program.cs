@@ -92,6 +92,10 @@ public static class Program
         string line = new string(' ', depth * 2) + go.name;
         var text = go.GetComponent<Text>();
         if (text) line += " \"" + text.text + "\"";
+        var label = go.GetComponent<UILabel>();
+        if (label) line += " \"" + label.text + "\"";
+        var animator = go.GetComponent<Animator>();
+        if (animator && animator.playedState != null) line += " <" + animator.playedState + ">";
         var image = go.GetComponent<Image>();
         if (image && image.type == Image.Type.Filled) line += $" fill={image.fillAmount:0.##}";
         var toggle = go.GetComponent<Toggle>();

@@ -38,7 +38,6 @@ public class DailyBonus : MonoBehaviour {
 			if(soNgay>7)
 				soNgay=1;
 		}
-		GameController.Instance.addDiamond(getRewardAmount(soNgay));
 		
 		PlayerPrefs.SetInt("Days",soNgay);
 		PlayerPrefs.SetInt("LastDayPlayed",(int)currentDay);

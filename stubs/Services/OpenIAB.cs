@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+#pragma warning disable CS0067 // the handler subscribes to every event; the stand-in raises only some
+
 namespace OnePF
 {
     public enum OptionsVerifyMode { VERIFY_EVERYTHING }

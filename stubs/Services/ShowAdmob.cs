@@ -1,4 +1,4 @@
-// Stands in for the AdMob interstitial helper ShowAdmob: it only logs that an interstitial would show.
+// Stands in for the AdMob interstitial helper ShowAdmob: it only logs that an interstitial would show. One instance is kept across scenes.
 using UnityEngine;
 
 public class ShowAdmob : MonoBehaviour
@@ -7,7 +7,13 @@ public class ShowAdmob : MonoBehaviour
 
     void Awake()
     {
+        if (Instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void ShowInterstitial()

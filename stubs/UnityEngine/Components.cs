@@ -161,6 +161,8 @@ namespace UnityEngine
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? v : 0;
         public void SetTrigger(string name) => parameters[name] = 1;
         public void Play(string state) => forcedState = state;
+        /// <summary>Host side: the state last started by Play, for `show`.</summary>
+        public string playedState => forcedState;
         public void StopPlayback() => forcedState = null;
 
         void Update()

@@ -40,6 +40,7 @@ namespace UnityEngine
         /// <summary>Destroys everything, clears the clock and input, and forgets the registered scenes.</summary>
         public static void Reset()
         {
+            foreach (var go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear();
             toDestroy.Clear();
             scenes.Clear();
@@ -112,7 +113,7 @@ namespace UnityEngine
             {
                 int index = pendingScene;
                 pendingScene = -1;
-                Debug.Log("Scene loaded: " + index);
+                Console.WriteLine("Scene loaded: " + index);
                 LoadScene(index);
                 if (pendingLoad != null) { pendingLoad.progress = 1; pendingLoad.isDone = true; pendingLoad = null; }
             }
