@@ -10,7 +10,7 @@ public static class BattleScene
 {
     // cost, exp and the two upgradable stats of each class: dausi .. fly, turret, boss
     static readonly (int cost, int exp, string ups)[] ClassData =
-        { (100, 4, "da"), (150, 5, "dr"), (200, 6, "ap"), (250, 7, "dr"), (400, 10, "da"), (350, 9, "dp"), (0, 0, "dr"), (1000, 15, "da") };
+        { (60, 4, "da"), (80, 5, "dr"), (110, 6, "ap"), (140, 7, "dr"), (250, 10, "da"), (220, 9, "dp"), (0, 0, "dr"), (600, 15, "da") };
 
     static T[] Many<T>(int n, Func<int, T> make) => Enumerable.Range(0, n).Select(make).ToArray();
     static Text Txt(string name, UnityEngine.Object parent, string text = "") =>
@@ -20,7 +20,7 @@ public static class BattleScene
     public static void Build()
     {
         var cam = Obj("Main Camera");
-        cam.transform.position = new Vector3(-4.565f, 0, -10);
+        cam.transform.position = new Vector3(0, 0, -10);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<SwipeCamera>();
@@ -74,14 +74,8 @@ public static class BattleScene
         {
             var b = Btn(Classes[i], bar.transform).gameObject.AddComponent<HireSoldierButton>();
             b.GetComponent<Button>().onClick.AddPersistentListener(b, "hire");
-            b.soldierClass = (SoldierClass)i;
-            b.baseManager = player;
-            b.fillImg = Img("Fill", b.transform, true);
-            b.fillImg.fillAmount = 0;
-            b.lockImg = Img("Lock", b.transform);
-            b.hireText = Txt("Hired", b);
-            b.costText = Txt("Cost", b);
-            b.icons = Icons();
+            (b.soldierClass, b.baseManager, b.icons, b.fillImg, b.lockImg) = ((SoldierClass)i, player, Icons(), Img("Fill", b.transform, true), Img("Lock", b.transform));
+            (b.fillImg.fillAmount, b.hireText, b.costText) = (0, Txt("Hired", b), Txt("Cost", b));
             return b;
         });
         var unlock = Obj("Unlock", bar.transform);
@@ -95,16 +89,9 @@ public static class BattleScene
         gm.contents = Many(7, i =>
         {
             var c = Obj(Classes[i], contents.transform).AddComponent<SoldierContents>();
-            c.avatarImg = Img("Avatar", c.transform);
-            c.truongPhaiImg = Img("Class", c.transform);
-            c.costText = Txt("Cost", c);
-            c.populationText = Txt("Population", c);
-            c.damageText = Txt("Damage", c);
-            c.attackSpeedText = Txt("AttackSpeed", c);
-            c.healthText = Txt("Health", c);
-            c.movementSpeedText = Txt("Speed", c);
-            c.trainingTimeText = Txt("Training", c);
-            c.rangeText = Txt("Range", c);
+            (c.avatarImg, c.truongPhaiImg) = (Img("Avatar", c.transform), Img("Class", c.transform));
+            (c.costText, c.populationText, c.damageText, c.attackSpeedText) = (Txt("Cost", c), Txt("Population", c), Txt("Damage", c), Txt("AttackSpeed", c));
+            (c.healthText, c.movementSpeedText, c.trainingTimeText, c.rangeText) = (Txt("Health", c), Txt("Speed", c), Txt("Training", c), Txt("Range", c));
             return c;
         });
         Btn("Close", details.transform, Call(details, "SetActive", false));
@@ -196,13 +183,9 @@ public static class BattleScene
         gm.bloodEffect = Fx("Blood");
         gm.generalSprs = Icons();
         gm.skillIconSprs = Icons();
-        gm.dausiPrefabs = Many(8, a => Unit(0, a));
-        gm.xathuPrefabs = Many(8, a => Unit(1, a));
-        gm.xuyengiapPrefabs = Many(8, a => Unit(2, a));
-        gm.phuthuyPrefabs = Many(8, a => Unit(3, a));
-        gm.tankPrefabs = Many(8, a => Unit(4, a));
-        gm.flyPrefabs = Many(8, a => Unit(5, a));
-        gm.bossPrefabs = Many(8, a => Unit(6, a));
+        var units = Many(7, c => Many(8, a => Unit(c, a)));
+        (gm.dausiPrefabs, gm.xathuPrefabs, gm.xuyengiapPrefabs, gm.phuthuyPrefabs) = (units[0], units[1], units[2], units[3]);
+        (gm.tankPrefabs, gm.flyPrefabs, gm.bossPrefabs) = (units[4], units[5], units[6]);
         gm.turretPrefabs = Many(8, a => new TurretsOfAge { turrets = { Turret(a, 0), Turret(a, 1) } }).ToList();
         foreach (var bm in gm.bases)
             foreach (var s in bm.skills) Skill(s, s.transform.GetSiblingIndex());

@@ -16,14 +16,11 @@ public static class BattleUnits
         { 200, 25, 35, .5f, 15, 1.4f, 2, 5, 2 }, { 90, 15, 20, 1, 6, 1, 2, 4.5f, 1.2f },
         { 500, 40, 55, .5f, 20, 1.6f, 3, 8, 1.5f } };
     // the attack style of each class in each age
-    static readonly string[][] Styles = {
-        new[] { "melee", "melee", "poison", "melee", "spear", "melee", "poison", "area" },
-        new[] { "arrow", "arrow", "arrow", "gun", "gun", "arrow", "gun", "gun" },
-        new[] { "push", "spear", "push", "area", "spear", "push", "area", "spear" },
-        new[] { "fire", "freeze", "poison", "fire", "freeze", "laser", "fire", "laser" },
-        new[] { "shell", "shell", "flame", "volley", "shell", "flame", "volley", "shell" },
-        new[] { "dive", "dive", "bomb", "dive", "flame", "bomb", "laser", "bomb" },
-        new[] { "area", "area", "shell", "area", "flame", "volley", "area", "laser" } };
+    static readonly string[][] Styles = new[] {
+        "melee melee poison melee spear melee poison area", "arrow arrow arrow gun gun arrow gun gun",
+        "push spear push area spear push area spear", "fire freeze poison fire freeze laser fire laser",
+        "shell shell flame volley shell flame volley shell", "dive dive bomb dive flame bomb laser bomb",
+        "area area shell area flame volley area laser" }.Select(r => r.Split(' ')).ToArray();
 
     static Dictionary<string, Object> pf;
     static Sprite[] icons;
@@ -62,10 +59,10 @@ public static class BattleUnits
         boom.AddComponent<AudioSource>().clip = Sound("boom");
         pf["boom"] = boom;
         pf["arrow"] = Shot("Arrow", true, 0);
-        pf["shot"] = Shot("Shot", false, 0, .2f);
-        pf["ice"] = Shot("Ice", true, 0);
+        pf["gun"] = Shot("Shot", false, 0, .2f);
+        pf["freeze"] = Shot("Ice", true, 0);
         pf["shell"] = Shot("Shell", true, 1.2f);
-        pf["rocket"] = Shot("Rocket", false, 1);
+        pf["volley"] = Shot("Rocket", false, 1);
         pf["bomb"] = Shot("Bomb", true, 1);
         var fire = Fx("FireHazard");
         fire.AddComponent<Bullet>();
@@ -87,10 +84,7 @@ public static class BattleUnits
         col.offset = new Vector2(0, fly ? .5f : .75f);
         var snd = root.AddComponent<SoldierSounds>();
         snd.source = root.AddComponent<AudioSource>();
-        snd.chanChamDat = Sound("step");
-        snd.chet = Sound("die");
-        snd.tanCong = Sound("hit");
-        snd.tanCongXa = Sound("shoot");
+        (snd.chanChamDat, snd.chet, snd.tanCong, snd.tanCongXa) = (Sound("step"), Sound("die"), Sound("hit"), Sound("shoot"));
         var body = Obj("Body", root.transform);
         body.AddComponent<SpriteRenderer>().sprite = Blank("body");
         var bar = Obj("HealthBar", root.transform, 0, 1.9f).AddComponent<HealthBar>();
@@ -105,20 +99,11 @@ public static class BattleUnits
         if (s.weapon1) s.weapon1.spawns = new Transform[0];
         snd.lientuc = w.laze || style == "flame";
         s.flyKiller = style == "arrow";
-        s.sildierClass = (SoldierClass)c;
-        s.population = (int)S(6);
-        s.width = S(5);
-        s.originTrainingTime = S(7);
-        s.originHealth = (int)(S(0) * (1 + .8f * age));
-        s.originMinDamage = (int)(S(1) * (1 + .6f * age));
-        s.originMaxDamage = (int)(S(2) * (1 + .6f * age));
-        s.originMovementSpeed = S(3);
-        s.originArmor = (int)(S(4) * (1 + .3f * age));
-        s.originRange = range;
+        (s.sildierClass, s.population, s.width, s.originTrainingTime, s.originMovementSpeed, s.originRange) = ((SoldierClass)c, (int)S(6), S(5), S(7), S(3), range);
+        int Grow(int i, float rate) => (int)(S(i) * (1 + rate * age));
+        (s.originHealth, s.originMinDamage, s.originMaxDamage, s.originArmor) = (Grow(0, .8f), Grow(1, .6f), Grow(2, .6f), Grow(4, .3f));
         s.attackSpeed = S(8) < .9f ? "fast" : S(8) < 1.4f ? "normal" : "slow";
-        s.animator = body.AddComponent<Animator>();
-        s.weapon = w;
-        s.healthBar = bar;
+        (s.animator, s.weapon, s.healthBar) = (body.AddComponent<Animator>(), w, bar);
         body.AddComponent<AnimationCalls>().soldier = s;
         float p = S(8);
         foreach (var (v, t) in new[] { (1, a), (2, a), (3, b), (5, d) }) s.animator.AddClip("Attack", v, p, (p, "Call", t));
@@ -126,82 +111,47 @@ public static class BattleUnits
         return s;
     }
 
+    // each style: range, force, and the attacks at Attack 1/2, 3 and 5 as letters in AttackType order (BSWNEPFDZA)
+    static readonly string[] Kinds = { "melee .4 0 NNN", "push .4 0 NNN", "poison .5 0 PPP", "spear 1.2 0 EEE", "area .6 0 AAA",
+        "arrow 4 9 NBS", "gun 4.5 12 NBB", "freeze 3.5 2.2 ZZZ", "fire 4 0 FFF", "laser 4.5 0 NNN", "shell 5 11 WBB", "volley 5 10 BBB",
+        "flame 1.8 0 EEE", "dive 2.5 0 DDD", "bomb .8 2 BBB" };
+
     /// <summary>Sets up the weapon for a style; returns the range and the attacks for Attack 1/2, 3 and 5.</summary>
     static (float, A, A, A) Arm(string style, Weapon w, Transform root)
     {
-        Transform Spawn(Transform p, float x, float y, float angle = 0)
+        var k = Kinds.First(k => k.StartsWith(style + " ")).Split(' ');
+        float F(string v) => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
+        A At(int i) => (A)"BSWNEPFDZA".IndexOf(k[3][i]);
+        float force = F(k[2]);
+        w.bullet = pf.GetValueOrDefault(style) as Bullet;
+        (w.useGravity, w.force, w.pushBack) = (w.bullet && w.bullet.useGravity, force, style is "push" or "area");
+        ParticleSystem Effect(string name) => w.effect = Fx(name, w.transform).GetComponent<ParticleSystem>();
+        Transform Spawn(Transform p, float y, float angle = 0)
         {
-            var t = Obj("Spawn", p, x, y).transform;
+            var t = Obj("Spawn", p, .3f, y).transform;
             t.localEulerAngles = new Vector3(0, 0, angle);
             return t;
         }
-        switch (style)
+        if (style == "melee") w.flare = Fx("Flare", Obj("Slash", root).transform).GetComponent<ParticleSystem>();
+        if (style == "poison") Effect("Poison");
+        if (style == "area") w.radius = 1.2f;
+        if (style == "gun") w.banThang = true;
+        if (style == "freeze") w.direction = new Vector2(1, 1);
+        if (style == "bomb") w.direction = new Vector2(.3f, -1);
+        if (style == "flame") Effect("Flame").forceOverLifetime = new ParticleSystem.ForceOverLifetimeModule { enabled = true, x = 2 };
+        if (style == "shell") w.spawns = new[] { Spawn(w.transform, .1f), Spawn(w.transform, -.1f) };
+        if (w.fireAtTheSameTime = style == "volley")
         {
-            case "melee":
-                w.flare = Fx("Flare", Obj("Slash", root).transform).GetComponent<ParticleSystem>();
-                return (.4f, A.NoneBulletAttack, A.NoneBulletAttack, A.NoneBulletAttack);
-            case "push":
-                w.pushBack = true;
-                return (.4f, A.NoneBulletAttack, A.NoneBulletAttack, A.NoneBulletAttack);
-            case "poison":
-                w.effect = Fx("Poison", w.transform).GetComponent<ParticleSystem>();
-                return (.5f, A.PoisonAttack, A.PoisonAttack, A.PoisonAttack);
-            case "spear":
-                return (1.2f, A.EnlargementAttack, A.EnlargementAttack, A.EnlargementAttack);
-            case "area":
-                w.radius = 1.2f;
-                w.pushBack = true;
-                return (.6f, A.AreaAttack, A.AreaAttack, A.AreaAttack);
-            case "arrow":
-                w.bullet = (Bullet)pf["arrow"];
-                w.useGravity = true;
-                w.force = 9;
-                return (4, A.NoneBulletAttack, A.BulletAttack, A.SecondWeaponBulletAttack);
-            case "gun":
-                w.bullet = (Bullet)pf["shot"];
-                w.banThang = true;
-                w.force = 12;
-                return (4.5f, A.NoneBulletAttack, A.BulletAttack, A.BulletAttack);
-            case "freeze":
-                w.bullet = (Bullet)pf["ice"];
-                w.direction = new Vector2(1, 1);
-                w.force = 2.2f;
-                return (3.5f, A.FreezeAttack, A.FreezeAttack, A.FreezeAttack);
-            case "fire":
-                w.bullet = (Bullet)pf["fire"];
-                return (4, A.FireAttack, A.FireAttack, A.FireAttack);
-            case "laser":
-                w.laze = w.gameObject.AddComponent<LineRenderer>();
-                w.laze.enabled = false;
-                w.effect = Fx("Beam", w.transform).GetComponent<ParticleSystem>();
-                return (4.5f, A.NoneBulletAttack, A.NoneBulletAttack, A.NoneBulletAttack);
-            case "shell":
-                w.bullet = (Bullet)pf["shell"];
-                w.useGravity = true;
-                w.force = 11;
-                w.spawns = new[] { Spawn(w.transform, .3f, .1f), Spawn(w.transform, .3f, -.1f) };
-                return (5, A.SecondWeaponAttack, A.BulletAttack, A.BulletAttack);
-            case "volley":
-                w.bullet = (Bullet)pf["rocket"];
-                w.fireAtTheSameTime = true;
-                w.force = 10;
-                var barrels = Obj("Barrels", w.transform).transform;
-                w.spawns = new[] { 170f, 180f, 190f }.Select(r => Spawn(barrels, 0, 0, r)).ToArray();
-                return (5, A.BulletAttack, A.BulletAttack, A.BulletAttack);
-            case "flame":
-                w.effect = Fx("Flame", w.transform).GetComponent<ParticleSystem>();
-                w.effect.forceOverLifetime.enabled = true;
-                w.effect.forceOverLifetime.x = 2;
-                return (1.8f, A.EnlargementAttack, A.EnlargementAttack, A.EnlargementAttack);
-            case "dive":
-                return (2.5f, A.DiveAttack, A.DiveAttack, A.DiveAttack);
-            default: // bomb
-                w.bullet = (Bullet)pf["bomb"];
-                w.useGravity = true;
-                w.force = 2;
-                w.direction = new Vector2(.3f, -1);
-                return (.8f, A.BulletAttack, A.BulletAttack, A.BulletAttack);
+            var barrels = Obj("Barrels", w.transform).transform;
+            w.spawns = new[] { 170f, 180f, 190f }.Select(r => Spawn(barrels, 0, r)).ToArray();
         }
+        if (style == "laser")
+        {
+            w.laze = w.gameObject.AddComponent<LineRenderer>();
+            w.laze.enabled = false;
+            Effect("Beam");
+        }
+        return (F(k[1]), At(0), At(1), At(2));
     }
 
     public static Sprite[] Icons() => icons;
@@ -222,7 +172,7 @@ public static class BattleUnits
         t.originMinDamage = (int)((15 + 12 * age) * (1 + k * .5f));
         t.originMaxDamage = t.originMinDamage + 5;
         t.originRange = 6 + k;
-        t.bulletPrefabs = (Bullet)pf[k == 0 ? "shot" : "rocket"];
+        t.bulletPrefabs = (Bullet)pf[k == 0 ? "gun" : "volley"];
         t.soundEffect = Sound("turret");
         t.effect = Fx("Flash", go.transform).GetComponent<ParticleSystem>();
         t.spawnPoints = new[] { Obj("Spawn", go.transform, .5f, .2f).transform };

@@ -126,13 +126,14 @@ namespace UnityEngine
         }
 
         static IEnumerable<Component> LiveBehaviours() =>
-            objects.Where(o => o.live).SelectMany(o => o.components.ToList());
+            objects.Where(o => o.live).SelectMany(o => o.components);
 
         static bool IsRunning(Component c) => c && c.awoken && c.gameObject.live && (c is not Behaviour b || b.enabled);
 
         static void ResumeCoroutines(Func<object, bool> due)
         {
             foreach (var go in objects.ToList())
+                if (go.live && go.components.Exists(c => c is MonoBehaviour m && m.coroutines.Count > 0))
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                     foreach (var co in mb.coroutines.ToList())
                         if (mb && go.live && co.running && due(co.waitingOn) && co.Ready()
