@@ -41,8 +41,9 @@ public static class BattleScene
         Prefabs();
         var gm = Obj("GameManager").AddComponent<GameManager>();
         gm.plane = Obj("Plane", null, 0, -2).transform;
-        var player = Base("PlayerBase", false, bgs);
+        // The computer's base first: the player's TurretsManager, awoken last, holds TurretsManager.Instance.
         var bot = Base("BotBase", true, bgs);
+        var player = Base("PlayerBase", false, bgs);
         gm.bases = new[] { player, bot };
         var canvas = Canvas("Canvas").transform;
         canvas.gameObject.AddComponent<CurrentUI>();

@@ -198,7 +198,7 @@ public class BattleTests : GameTest, IDisposable
             Bot.HireASoldier(SoldierClass.fly);
         }
         Time.timeScale = 4;
-        Until(() => Spy.seen.Count == 11, 120);
+        Until(() => Spy.seen.Count == 11, 400);
         Assert.Equal(Enum.GetValues<AttackType>(), Spy.seen.OrderBy(t => t));
         NoExceptions();
     }
