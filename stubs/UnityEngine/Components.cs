@@ -11,16 +11,12 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool mute, loop, playOnAwake = true;
+        public float volume = 1;
+        public bool mute, loop;
         public bool isPlaying { get; private set; }
-        /// <summary>Every clip started on this source, for the host to inspect.</summary>
-        public readonly List<AudioClip> played = new List<AudioClip>();
-        public void Play() { isPlaying = true; played.Add(clip); }
-        public void PlayOneShot(AudioClip c) => played.Add(c);
-        public void PlayOneShot(AudioClip c, float volumeScale) => played.Add(c);
+        public void Play() => isPlaying = true;
+        public void PlayOneShot(AudioClip c) { }
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
 
     public partial class Sprite : Object
@@ -58,16 +54,13 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
-        public Material material = new Material();
         public Material[] materials = { new Material() };
-        public Material sharedMaterial;
     }
 
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
 
     public partial class LineRenderer : Renderer
@@ -78,7 +71,7 @@ namespace UnityEngine
 
     public partial class Camera : Behaviour
     {
-        public float aspect = 16f / 9f, orthographicSize = 5;
+        public float aspect = 16f / 9f;
         public static Camera main => Host.objects.Where(o => o.tag == "MainCamera" && o.live)
             .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
     }
@@ -156,10 +149,8 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) => parameters[name] = value ? 1 : 0;
-        public bool GetBool(string name) => GetInteger(name) != 0;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? v : 0;
-        public void SetTrigger(string name) => parameters[name] = 1;
         public void Play(string state) => forcedState = state;
         /// <summary>Host side: the state last started by Play, for `show`.</summary>
         public string playedState => forcedState;

@@ -34,7 +34,6 @@ namespace UnityEngine
         {
             if (obj) Host.ScheduleDestroy(obj, Time.time + t);
         }
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -151,11 +150,7 @@ namespace UnityEngine
                 if (c && (c is not Behaviour b || b.enabled)) Host.Call(c, methodName, value);
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public static GameObject Find(string path) => Host.Find(path);
-        public static GameObject FindWithTag(string t) => Host.objects.FirstOrDefault(o => o.tag == t && o.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string t) => FindWithTag(t);
     }
 
     public partial class Component : Object
@@ -177,7 +172,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
-        public bool CompareTag(string t) => gameObject.tag == t;
     }
 
     public partial class Behaviour : Component
@@ -208,14 +202,8 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var co = StartCoroutine((IEnumerator)Host.Call(this, methodName, null));
-            co.methodName = methodName;
-            return co;
-        }
-        /// <summary>Stops the coroutines started by this name.</summary>
-        public void StopCoroutine(string methodName) => coroutines.FindAll(c => c.methodName == methodName).ForEach(c => c.Stop());
+        /// <summary>Stops only coroutines started by name, which this game starts none of.</summary>
+        public void StopCoroutine(string methodName) { }
         public void StopCoroutine(IEnumerator routine) => coroutines.FindAll(c => c.root == routine).ForEach(c => c.Stop());
         public void StopCoroutine(Coroutine routine) => routine?.Stop();
         public void StopAllCoroutines() => coroutines.ToList().ForEach(c => c.Stop());

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
@@ -64,7 +63,6 @@ namespace UnityEngine
     {
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -75,7 +73,6 @@ namespace UnityEngine
         internal object waitingOn;
         internal bool running = true;
         internal int lastFrame;
-        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -135,14 +132,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath => Path.GetTempPath();
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static int loadedLevel => Host.ActiveScene;
-        public static string loadedLevelName => Host.ActiveScene.ToString();
-        public static bool isPlaying => true;
         public static int targetFrameRate = 60;
-        public static bool runInBackground;
-        public static event Action<string> quitting;
 
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
         public static AsyncOperation LoadLevelAsync(int index)
@@ -162,13 +153,10 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
 
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
     }
 
@@ -204,25 +192,18 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
-        public static float GetFloat(string key, float defaultValue = 0) =>
-            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key, string defaultValue = "") =>
             Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         public static void SetString(string key, string value) => Set(key, value);
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
-        public static void Save() => File.WriteAllText(loadedFrom, JsonSerializer.Serialize(values));
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, A, B, P }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static readonly HashSet<int> buttons = new HashSet<int>();
-        public static Vector3 mousePosition;
 
         /// <summary>Host side: the key is down for the next frame.</summary>
         public static void PressKey(KeyCode key) => keys.Add(key);
@@ -231,20 +212,15 @@ namespace UnityEngine
         internal static void Clear() { keys.Clear(); buttons.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetMouseButtonDown(int button) => buttons.Contains(button);
-        public static bool GetMouseButton(int button) => buttons.Contains(button);
-        public static int touchCount => 0;
     }
 
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static int sleepTimeout;
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public class GUIStyle
     {
@@ -310,6 +286,5 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene { buildIndex = Host.ActiveScene };
         /// <summary>The scene is loaded at the end of the frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => Host.pendingScene = sceneBuildIndex;
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Application.LoadLevelAsync(sceneBuildIndex);
     }
 }

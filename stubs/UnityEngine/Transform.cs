@@ -25,8 +25,6 @@ namespace UnityEngine
             parent.children.Remove(this);
             parent.children.Insert(Mathf.Clamp(index, 0, parent.children.Count), this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public Transform Find(string n)
         {
             Transform t = this;
@@ -36,11 +34,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.parent) if (t == p) return true;
-            return false;
         }
 
         public void SetParent(Transform p) => SetParent(p, true);
@@ -80,7 +73,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -94,8 +86,5 @@ namespace UnityEngine
         public void Translate(Vector3 translation, Space relativeTo) =>
             position += relativeTo == Space.Self ? rotation * translation : translation;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void LookAt(Vector3 target) => right = target - position;
     }
 }

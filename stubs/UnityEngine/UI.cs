@@ -40,8 +40,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] UnityAction runtime;
         public void AddListener(UnityAction call) => runtime += call;
-        public void RemoveListener(UnityAction call) => runtime -= call;
-        public void RemoveAllListeners() => runtime = null;
         public void Invoke()
         {
             InvokePersistent(null);
@@ -54,8 +52,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] UnityAction<T0> runtime;
         public void AddListener(UnityAction<T0> call) => runtime += call;
-        public void RemoveListener(UnityAction<T0> call) => runtime -= call;
-        public void RemoveAllListeners() => runtime = null;
         public void Invoke(T0 arg)
         {
             InvokePersistent(arg);
@@ -81,7 +77,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
-        public Material material;
     }
 
     public partial class Image : Graphic
@@ -90,7 +85,6 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Type type;
         public float fillAmount = 1;
-        public bool preserveAspect;
         public void SetNativeSize() { }
     }
 
@@ -136,21 +130,7 @@ namespace UnityEngine.UI
 
     public partial class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue, maxValue = 1;
-        float _value;
-        public float value
-        {
-            get => _value;
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (_value == v) return;
-                _value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        public float value;
     }
 }
 
