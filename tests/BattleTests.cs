@@ -7,61 +7,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 9 (battle events), 12–16, 19, 20, 22, 23 and 24 (alerts, FPS): the battle scene.</summary>
-public class BattleTests : GameTest, IDisposable
+public class BattleTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter stderr = Console.Error;
-    static GameManager Gm => GameManager.Instance;
-    static BaseManager Player => Gm.bases[0];
-    static BaseManager Bot => Gm.bases[1];
-    static string T(string path) => Get<Text>(path).text;
     static int Gold => int.Parse(T("Canvas/Info/Gold/Text"));
-    static bool Shown(string path) => GameObject.Find(path) != null;
     static float Scale(string path) => GameObject.Find(path).transform.localScale.x;
-
-    void IDisposable.Dispose()
-    {
-        Console.SetError(stderr);
-        Dispose();
-    }
-
-    /// <summary>A daily mission as the menu keeps it; the battle's load restores it.</summary>
-    static void Mission(string state, int amount, string target, int age)
-    {
-        foreach (var (k, v) in new[] { ("MissionState", state), ("MissionTarget", target), ("MissionTime", "atThe") }) PlayerPrefs.SetString(k, v);
-        foreach (var (k, v) in new[] { ("MissionAmout", amount), ("MissionAge", age), ("MissionCurrent", 0), ("MissonProgression", 1), ("RewardAmout", 12) })
-            PlayerPrefs.SetInt(k, v);
-    }
-
-    /// <summary>Starts a battle as the menu's buttons do (mode, difficulty, scene 1), then the ready panel's war.</summary>
-    void Battle(int difficulty = 0, GameMode mode = GameMode.Endless, bool war = true, int boss = 0)
-    {
-        Console.SetError(log);
-        if (!PlayerPrefs.HasKey("RewardAmout")) Mission("buildAtLeast", 4, "layersOfTurret", 7);
-        Run("wait 0.1");
-        GameController.Instance.ChoseGameMode(mode);
-        GameController.Instance.ChooseDifficulty(difficulty);
-        GameController.Instance.ChoseBoss(boss);
-        GameController.Instance.ChangeScene(1);
-        Run("wait 1");
-        UnityEngine.Random.InitState(3);
-        if (war) Run("click Canvas/Ready/Go");
-    }
-
-    /// <summary>Runs until the condition holds, at most the given game seconds.</summary>
-    static bool Until(Func<bool> done, float seconds)
-    {
-        for (float end = Time.time + seconds; Time.time < end; Host.Frame())
-            if (done()) return true;
-        return done();
-    }
-
-    void NoExceptions() => Assert.DoesNotContain("Exception:", log.ToString());
 
     [Fact]
     public void TheReadyPanelStartsTheWarUnderTheHireBarOfTheAge()
     {
-        Console.SetError(log);
         Run("wait 0.1", "click Canvas/DailyBonus/Panel/Claim", "wait 4", "click Canvas/Play", "wait 2.5", "click Canvas/Classic", "wait 1.5", "click Canvas/Easy", "wait 2");
         Assert.True(Shown("Canvas/Ready/Go"));
         Run("click Canvas/HireBar/Dausi");

@@ -6,27 +6,19 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Jobs 1–11: the menu scene, driven by the example's commands.</summary>
-public class MenuTests : GameTest, IDisposable
+public class MenuTests : GameTest
 {
-    readonly TextWriter stderr = Console.Error;
-    readonly StringWriter log = new StringWriter();
     static int Today => (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay);
     static int Diamonds => GameController.Instance.diamond;
 
-    public MenuTests()
-    {
-        GlobalVariable.generalsale = 0;
-        Console.SetError(log);
-    }
+    public MenuTests() => GlobalVariable.generalsale = 0;
 
-    void IDisposable.Dispose()
+    public override void Dispose()
     {
-        Console.SetError(stderr);
-        stderr.Write(log);
         Environment.SetEnvironmentVariable("ADS_URL", null);
         Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", null);
         GlobalVariable.generalsale = 0;
-        Dispose();
+        base.Dispose();
     }
 
     /// <summary>Starts the program again on the same PlayerPrefs file.</summary>

@@ -6,20 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 13 (income, exchange), 17, 18, 21 and 24 (notices): the battle's panels, driven by clicks.</summary>
-public class PanelTests : GameTest, IDisposable
+public class PanelTests : GameTest
 {
-    readonly StringWriter log = new StringWriter();
-    readonly TextWriter stderr = Console.Error;
     string C; // the battle canvas
 
-    static BaseManager Player => GameManager.Instance.bases[0];
     static TurretsManager Tm => Player.turretManager;
-
-    void IDisposable.Dispose()
-    {
-        Console.SetError(stderr);
-        Dispose();
-    }
 
     static string PathOf(Component c)
     {
@@ -32,18 +23,14 @@ public class PanelTests : GameTest, IDisposable
     void Click(string path) => Run("click " + C + "/" + path);
     void Click(Component c) => Run("click " + PathOf(c));
     static string Text(string path) => Get<Text>(path).text;
-    string T(string path) => Text(C + "/" + path);
-    bool Shown(string path) => GameObject.Find(C + "/" + path) != null;
+    new string T(string path) => Text(C + "/" + path);
+    new bool Shown(string path) => GameObject.Find(C + "/" + path) != null;
 
     /// <summary>Starts an endless battle on easy as the menu does, then (war) the ready panel's war.</summary>
     void Battle(bool war = true)
     {
-        Console.SetError(log);
-        Run("wait 0.1");
-        GameController.Instance.ChoseGameMode(GameMode.Endless);
-        GameController.Instance.ChooseDifficulty(0);
-        GameController.Instance.ChangeScene(1);
-        Run("wait 1.5");
+        base.Battle(war: false);
+        Run("wait 0.5");
         C = PathOf(UnityEngine.Object.FindObjectOfType<ChangeGameSpeed>().transform.parent);
         if (war) Ready();
     }
@@ -54,8 +41,6 @@ public class PanelTests : GameTest, IDisposable
         Click(ready);
         Run("wait 0.5");
     }
-
-    void NoExceptions() => Assert.DoesNotContain("Exception:", log.ToString());
 
     [Fact]
     public void TurretSlotsOpenInOrderThenBuildSellRebuildAndShoot()
