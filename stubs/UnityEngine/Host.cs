@@ -133,11 +133,13 @@ namespace UnityEngine
         static void ResumeCoroutines(Func<object, bool> due)
         {
             foreach (var go in objects.ToList())
-                if (go.live && go.components.Exists(c => c is MonoBehaviour m && m.coroutines.Count > 0))
+            {
+                if (!go.live || !go.components.Exists(c => c is MonoBehaviour m && m.coroutines.Count > 0)) continue;
                 foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                     foreach (var co in mb.coroutines.ToList())
                         if (mb && go.live && co.running && due(co.waitingOn) && co.Ready()
                             && (co.lastFrame != Time.frameCount || co.waitingOn is WaitForEndOfFrame)) co.Step();
+            }
         }
 
         internal static void Activate(GameObject go)
