@@ -51,18 +51,6 @@ public static class BattlePanels
         Btn("MainMenu", panel.transform, Call(gs, "MainMenu"));
     }
 
-    static GameObject Hidden(GameObject go)
-    {
-        go.SetActive(false);
-        return go;
-    }
-
-    static void On(Button b, params (Object t, string m, object a)[] calls)
-    {
-        foreach (var (t, m, a) in calls)
-            if (a == null) b.onClick.AddPersistentListener(t, m); else b.onClick.AddPersistentListener(t, m, a);
-    }
-
     /// <summary>A top bar button that scales on press and release (UIEffects).</summary>
     static Button Hud(string name, Transform canvas, float x)
     {

@@ -15,7 +15,6 @@ public static class BattleScene
     static T[] Many<T>(int n, Func<int, T> make) => Enumerable.Range(0, n).Select(make).ToArray();
     static Text Txt(string name, UnityEngine.Object parent, string text = "") =>
         Label(name, parent is GameObject g ? g.transform : ((Component)parent).transform, text);
-    static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 
     public static void Build()
     {

@@ -53,25 +53,25 @@ public static class MenuScene
         canvas.AddComponent<LanguageManager>();
         menu.bgclip = Sound("menu");
 
-        menu.logo = Off(Img("Logo", c));
-        menu.playbtn = Off(Btn("Play", c, Call(menu, "Close0"), Call(menu, "Open1")));
-        var bar = (menu.googlebtns = Off(Obj("Buttons", c))).transform;
+        menu.logo = Hidden(Img("Logo", c));
+        menu.playbtn = Hidden(Btn("Play", c, Call(menu, "Close0"), Call(menu, "Open1")));
+        var bar = (menu.googlebtns = Hidden(Obj("Buttons", c))).transform;
         Btn("Rate", bar, Call(menu, "callrate"));
         Btn("Ranks", bar, Call(menu, "callranks"));
         var rateUs = With<OpenPanel>(Btn("RateUs", bar), "Open");
         var snm = menu.snmSetting = With<SoundAndMusicSetting>(Btn("Sound", bar), "Click");
         snm.musicToggle = Tog("Music", snm.transform);
         snm.soundToggle = Tog("Effects", snm.transform);
-        menu.exitBtn = Off(Btn("Exit", c, Call(menu, "OpenExitPanel")));
+        menu.exitBtn = Hidden(Btn("Exit", c, Call(menu, "OpenExitPanel")));
         gc.back = menu.exitBtn.GetComponent<Button>();
 
         var classic = With<ChooseGameMode>(Btn("Classic", c), "choose", Call(menu, "Close1"), Call(menu, "Open2"));
         var general = With<ChooseGameMode>(Btn("General", c), "choose", Call(menu, "Close1"), Call(menu, "Open3"));
         general.mode = GameMode.Generals;
-        menu.classic = Off(classic);
-        menu.general = Off(general);
+        menu.classic = Hidden(classic);
+        menu.general = Hidden(general);
         GameObject Back(string name, string close, string open) =>
-            Off(With<BackBtn_MainUI>(Btn(name, c, Call(menu, close), Call(menu, open)), null));
+            Hidden(With<BackBtn_MainUI>(Btn(name, c, Call(menu, close), Call(menu, open)), null));
         menu.back1 = Back("Back1", "Close1", "Open0");
         menu.back2 = Back("Back2", "Close2", "Open1");
         menu.back3 = Back("Back3", "Close3", "Open1");
@@ -79,14 +79,14 @@ public static class MenuScene
         {
             var b = Btn(name, c);
             With<ChooseDifficulty>(b, "chooseDifficulty", Call(tuto, "Done", 0), Call(gc, "ChangeScene", 1)).difficulty = d;
-            return Off(b);
+            return Hidden(b);
         }
         (menu.easy, menu.normal, menu.hard, menu.insane) = (Level("Easy", 0), Level("Normal", 1), Level("Hard", 2), Level("Insane", 3));
-        var hint = hints.Select(h => Off(Label(h.name, c, h.text))).ToArray();
+        var hint = hints.Select(h => Hidden(Label(h.name, c, h.text))).ToArray();
         (menu.tuto1, menu.tuto1b, menu.tuto2, menu.tuto2b) = (new[] { hint[0] }, new[] { hint[1] }, new[] { hint[2] }, new[] { hint[3] });
 
         // Generals: the rival cards, the info block with its war button, the sale badge and quick conquer.
-        var gens = (menu.generals = Off(Obj("Generals", c))).transform;
+        var gens = (menu.generals = Hidden(Obj("Generals", c))).transform;
         var cards = Obj("Cards", gens).transform;
         var info = Obj("GeneralInfo", gens).transform;
         Img("Portrait", info);
@@ -94,8 +94,8 @@ public static class MenuScene
         Btn("War", infoBody, Call(tuto, "Done", 1), Call(gc, "ChangeScene", 1)).interactable = false;
         Label("Name", infoBody);
         Label("Text", infoBody);
-        var gp = menu.gp = (menu.generalScript = Off(Obj("GeneralScript", c))).AddComponent<GeneralsPanel>();
-        gp.saleText = Label("Text", Off(Img("Sale", gens)).transform);
+        var gp = menu.gp = (menu.generalScript = Hidden(Obj("GeneralScript", c))).AddComponent<GeneralsPanel>();
+        gp.saleText = Label("Text", Hidden(Img("Sale", gens)).transform);
         gp.quickButton = Btn("Quick", gens);
         gp.quickButton.gameObject.SetActive(false);
         (gp.rivalPrs, gp.conqueredSpr) = (Blank("rival"), Blank("conquered"));
@@ -116,10 +116,10 @@ public static class MenuScene
             Label("Text", g.unlock.transform, "Rival");
         }
 
-        var counter = Off(Img("Diamonds", c));
+        var counter = Hidden(Img("Diamonds", c));
         gc.diamondText = menu.diamondText = Label("Text", counter.transform);
         Btn("Store", counter.transform, Call(menu, "OpenStore"));
-        var mission = Off(Img("Mission", c)).AddComponent<TodayMission>();
+        var mission = Hidden(Img("Mission", c)).AddComponent<TodayMission>();
         gc.tm = menu.tm = mission;
         mission.missionText = Label("Text", mission.transform);
         gc.progressText = mission.progressionText = Label("Progress", mission.transform);
@@ -127,21 +127,21 @@ public static class MenuScene
         // Daily bonus: child 1 is the panel of seven day cards (amount, icon, earned mark) and the claim button.
         var bonus = Obj("DailyBonus", c).AddComponent<DailyBonus>();
         Img("Dim", bonus.transform);
-        var days = Off(Obj("Panel", bonus.transform)).transform;
+        var days = Hidden(Obj("Panel", bonus.transform)).transform;
         (bonus.earedSpr, bonus.waitingSpr) = (Blank("earned"), Blank("waiting"));
         bonus.days = Enumerable.Range(1, 7).Select(i =>
         {
             var day = Obj("Day" + i, days);
             Label("Amount", Img("Box", day.transform).transform);
             Img("Icon", day.transform);
-            Off(Img("Earned", day.transform));
+            Hidden(Img("Earned", day.transform));
             return day.AddComponent<CanvasGroup>();
         }).ToArray();
         bonus.claimBtn = Btn("Claim", days, Call(bonus, "EarnReward"));
         menu.raycastPrevent = Img("RaycastPrevent", c).gameObject;
 
         // Pop-up panels.
-        var store = (menu.store = Off(Img("StorePanel", c))).transform;
+        var store = (menu.store = Hidden(Img("StorePanel", c))).transform;
         for (int i = 0; i < packs.Length; i++)
         {
             var b = Btn("Pack" + (i + 1), store);
@@ -151,20 +151,20 @@ public static class MenuScene
         }
         Closer(store, "Close");
 
-        var qc = Off(Img("QuickConquer", c)).AddComponent<QuickConquer>();
+        var qc = Hidden(Img("QuickConquer", c)).AddComponent<QuickConquer>();
         (qc.contentText, qc.agreeBtn) = (Label("Text", qc.transform), Btn("Agree", qc.transform));
         (qc.close, qc.generalsPanel) = (Closer(qc.transform, "Close"), gp);
         gp.quickConquer = qc;
         gp.quickButton.onClick.AddPersistentListener(qc, "Open");
 
-        var rating = Off(Img("RatingPanel", c));
+        var rating = Hidden(Img("RatingPanel", c));
         var rate = rating.AddComponent<Rating>();
         Label("Text", rating.transform, "Rate the game and get 20 diamonds!");
         var closeRating = Closer(rating.transform, "Close");
         foreach (var m in new[] { "Rate", "Later", "Never" }) Btn(m, rating.transform, Call(rate, m), Call(closeRating, "Close"));
         rateUs.panel = rating;
 
-        var exit = (menu.exitPanel = Off(Img("ExitPanel", c))).transform;
+        var exit = (menu.exitPanel = Hidden(Img("ExitPanel", c))).transform;
         Label("Text", exit, "Quit the game?");
         With<QuitGame>(Btn("Yes", exit), "Quit");
         Closer(exit, "No");
@@ -172,17 +172,11 @@ public static class MenuScene
         // The loading screen: black cover, slider and percentage.
         var loading = Canvas("Loading").AddComponent<LoadingScene>();
         loading.bg = Img("Bg", loading.transform);
-        loading.loader = Off(Obj("Slider", loading.transform));
+        loading.loader = Hidden(Obj("Slider", loading.transform));
         loading.slider = loading.loader.AddComponent<Slider>();
         loading.progessText = Label("Text", loading.loader.transform);
     }
 
-    static GameObject Off(Component c) => Off(c.gameObject);
-    static GameObject Off(GameObject go)
-    {
-        go.SetActive(false);
-        return go;
-    }
 
     static GameObject Icon(string name)
     {
@@ -213,7 +207,7 @@ public static class MenuScene
     static Toggle Tog(string name, Transform parent)
     {
         var t = Img(name, parent).gameObject.AddComponent<Toggle>();
-        Off(t);
+        Hidden(t);
         return t;
     }
 }

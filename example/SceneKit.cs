@@ -45,11 +45,25 @@ public static class SceneKit
         var go = Obj(name, parent);
         go.AddComponent<Image>().sprite = Blank(name);
         var b = go.AddComponent<Button>();
+        On(b, calls);
+        return b;
+    }
+
+    /// <summary>Adds scene-wired calls (target, method[, argument]) to a button's onClick.</summary>
+    public static void On(Button b, params (Object target, string method, object arg)[] calls)
+    {
         foreach (var (target, method, arg) in calls)
             if (arg == null) b.onClick.AddPersistentListener(target, method);
             else b.onClick.AddPersistentListener(target, method, arg);
-        return b;
     }
+
+    /// <summary>An object the scene holds inactive.</summary>
+    public static GameObject Hidden(GameObject go)
+    {
+        go.SetActive(false);
+        return go;
+    }
+    public static GameObject Hidden(Component c) => Hidden(c.gameObject);
 
     public static (Object, string, object) Call(Object target, string method, object arg = null) => (target, method, arg);
 
