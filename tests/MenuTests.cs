@@ -326,6 +326,8 @@ public class MenuTests : GameTest
         Assert.Contains("Promo <iconlogoqagameide>", Show("PELSAREXGlobal"));
         Assert.Contains("AppsFlyer.trackAppLaunch", log.ToString());
 
+        // The fetch's continuation runs on a worker thread, as Firebase's does; wait for it in real time.
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => GlobalVariable.generalsale == 20, 10000));
         ToRoot();
         Run("click Canvas/Play", "wait 2.5", "click Canvas/General", "wait 1.5");
         Assert.Contains("Text \"sale 20%\"", Show("Canvas/Generals/Sale"));
