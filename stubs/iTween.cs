@@ -4,7 +4,6 @@
 // A new tween of the same kind on an object replaces the old one.
 using System;
 using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -106,13 +105,7 @@ public class iTween : MonoBehaviour
             case Kind.Scale: transform.localScale = v; break;
             case Kind.Fade: SetAlpha(gameObject, v.x); break;
             case Kind.Value:
-                if (!onUpdateTarget) break;
-                foreach (var c in onUpdateTarget.GetComponents<Component>())
-                {
-                    var m = c.GetType().GetMethod(onUpdate, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
-                        null, new[] { typeof(float) }, null);
-                    m?.Invoke(c, new object[] { v.x });
-                }
+                if (onUpdateTarget) onUpdateTarget.SendMessage(onUpdate, v.x);
                 break;
         }
     }

@@ -92,7 +92,7 @@ namespace UnityEngine
             }
             foreach (var c in LiveBehaviours().Where(c => !c.started).ToList())
             {
-                if (!IsRunning(c) || c.started) continue;
+                if (!IsRunning(c)) continue;
                 c.started = true;
                 Call(c, "Start", null);
             }
@@ -319,7 +319,7 @@ namespace UnityEngine
                 bool engine = type.Assembly == typeof(Host).Assembly;
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || f.FieldType == typeof(List<Coroutine>)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.FieldType == typeof(List<Coroutine>)) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!engine && f.Name.Contains("k__BackingField")) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
@@ -344,12 +344,11 @@ namespace UnityEngine
                     return l;
             }
             var type = value.GetType();
-            if (type.IsPrimitive || type.IsEnum || type.IsValueType || typeof(Delegate).IsAssignableFrom(type)) return value;
-            if (!type.IsSerializable && type.GetCustomAttribute<SerializableAttribute>() == null) return value;
+            if (type.IsValueType || typeof(Delegate).IsAssignableFrom(type) || !type.IsDefined(typeof(SerializableAttribute))) return value;
             var copy = Activator.CreateInstance(type, true);
             for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsNotSerialized) f.SetValue(copy, CopyValue(f.GetValue(value), map));
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(copy, CopyValue(f.GetValue(value), map));
             return copy;
         }
     }

@@ -200,7 +200,11 @@ namespace UnityEngine
         public static int GetMask(params string[] names)
         {
             int mask = 0;
-            foreach (var n in names) if (NameToLayer(n) >= 0) mask |= 1 << NameToLayer(n);
+            foreach (var n in names)
+            {
+                int layer = NameToLayer(n);
+                if (layer >= 0) mask |= 1 << layer;
+            }
             return mask;
         }
         public static implicit operator int(LayerMask m) => m.value;

@@ -56,9 +56,8 @@ namespace UnityEngine
             var found = new List<Object>();
             foreach (var go in Host.objects)
             {
-                bool self = type.IsInstanceOfType(go);
-                if (!self && !go.components.Exists(c => c && type.IsInstanceOfType(c)) || !go.activeInHierarchy || !go.inScene) continue;
-                if (self) found.Add(go);
+                if (!go.activeInHierarchy || !go.inScene) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
                 else found.AddRange(go.components.Where(c => c && type.IsInstanceOfType(c)));
             }
             var array = (Object[])Array.CreateInstance(type, found.Count);
