@@ -65,10 +65,8 @@ public static class BattlePanels
     static GameObject Panel(string name, Transform canvas, TurretsManager tm = null)
     {
         var p = Hidden(Obj(name, canvas));
-        var close = Btn("Close", p.transform);
-        var cd = close.gameObject.AddComponent<CloseOrDestroy>();
+        var cd = With<CloseOrDestroy>(Btn("Close", p.transform), "doit");
         (cd.panel, cd.tm) = (p, tm);
-        On(close, Call(cd, "doit"));
         return p;
     }
 
@@ -169,11 +167,7 @@ public static class BattlePanels
     static GameObject Popup(string name, Transform canvas, Button opener)
     {
         var p = Hidden(Obj(name, canvas));
-        var bg = Btn("Close", p.transform);
-        bg.image.color = new Color(0, 0, 0, .7f);
-        var cp = bg.gameObject.AddComponent<ClosePanel>();
-        cp.panelToClose = p;
-        On(bg, Call(cp, "Close"));
+        Closer(p.transform, "Close").GetComponent<Button>().image.color = new Color(0, 0, 0, .7f);
         Label("Content", p.transform);
         Btn("Exchange", p.transform);
         On(opener, Call(p, "SetActive", true));

@@ -72,8 +72,7 @@ public static class BattleScene
         var bar = Obj("HireBar", canvas, 0, -4);
         gm.hireButtons = Many(7, i =>
         {
-            var b = Btn(Classes[i], bar.transform).gameObject.AddComponent<HireSoldierButton>();
-            b.GetComponent<Button>().onClick.AddPersistentListener(b, "hire");
+            var b = With<HireSoldierButton>(Btn(Classes[i], bar.transform), "hire");
             (b.soldierClass, b.baseManager, b.icons, b.fillImg, b.lockImg) = ((SoldierClass)i, player, Icons(), Img("Fill", b.transform, true), Img("Lock", b.transform));
             (b.fillImg.fillAmount, b.hireText, b.costText) = (0, Txt("Hired", b), Txt("Cost", b));
             return b;
@@ -120,8 +119,8 @@ public static class BattleScene
         GameObject Banner(string name)
         {
             var b = Img(name, end.transform).gameObject;
-            Hidden(Btn("Bonus", b.transform, Call(egp, "OpenBonus")).gameObject);
-            Hidden(Txt("Text", b, name).gameObject);
+            Hidden(Btn("Bonus", b.transform, Call(egp, "OpenBonus")));
+            Hidden(Txt("Text", b, name));
             return Hidden(b);
         }
         egp.victoryImg = Banner("Victory");
@@ -142,16 +141,17 @@ public static class BattleScene
         reward.AddComponent<CanvasGroup>();
         var hint = Txt("Hint", open);
         var x2 = Btn("X2", open.transform);
-        var dre = x2.gameObject.AddComponent<DoubleRewardEffect>();
+        var dre = With<DoubleRewardEffect>(x2, "x2");
         x2.gameObject.AddComponent<Animator>();
-        x2.onClick.AddPersistentListener(dre, "x2");
         (dre.disableGO, dre.contentText, dre.contentText2, dre.egp) = (x2.gameObject, Txt("Text", reward), hint, egp);
         Txt("Title", ch, "Reward");
         var general = Hidden(Obj("General", ch.transform));
         Img("Image", general.transform);
         Txt("Text", general, "New general unlocked!");
-        var menuBtn = Hidden(Btn("MainMenu", ch.transform).gameObject).GetComponent<Button>();
-        var againBtn = Hidden(Btn("PlayAgain", ch.transform).gameObject).GetComponent<Button>();
+        var menuBtn = Btn("MainMenu", ch.transform);
+        var againBtn = Btn("PlayAgain", ch.transform);
+        Hidden(menuBtn);
+        Hidden(againBtn);
         Hidden(end);
 
         var loading = Obj("Loading", canvas).AddComponent<LoadingScene>();
@@ -169,9 +169,7 @@ public static class BattleScene
         var cc = Obj("Canvas", crate.transform).transform;
         gift.chuaMo = Img("Closed", cc).gameObject;
         gift.daMo = Hidden(Img("Open", cc).gameObject);
-        var openBtn = Btn("Button", cc);
-        openBtn.onClick.AddPersistentListener(openBtn.gameObject.AddComponent<OpenPanel>(), "Open");
-        openBtn.onClick.AddPersistentListener(gift, "NhanQuaNhanh");
+        With<OpenPanel>(Btn("Button", cc), "Open", Call(gift, "NhanQuaNhanh"));
         gift.Gold = Prefab("Coin");
         gift.Gold.AddComponent<SpriteRenderer>();
 
@@ -192,8 +190,8 @@ public static class BattleScene
 
         BattlePanels.Build(gm, player, bot, canvas);
         var setting = canvas.GetComponentInChildren<GameSetting>(true);
-        menuBtn.onClick.AddPersistentListener(setting, "MainMenu");
-        againBtn.onClick.AddPersistentListener(setting, "PlayAgain");
+        On(menuBtn, Call(setting, "MainMenu"));
+        On(againBtn, Call(setting, "PlayAgain"));
     }
 
     /// <summary>A base: health, body, skins, spawn point, class upgrades, skills; the computer's turret slots.</summary>

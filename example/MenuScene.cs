@@ -185,25 +185,6 @@ public static class MenuScene
         return go;
     }
 
-    /// <summary>Adds a script to a button's object; its onClick calls the script's method first, then the other calls.</summary>
-    static T With<T>(Button b, string method, params (UnityEngine.Object target, string method, object arg)[] calls) where T : Component
-    {
-        var s = b.gameObject.AddComponent<T>();
-        if (method != null) b.onClick.persistentCalls.Insert(0, new UnityEngine.Events.UnityEventBase.PersistentCall { target = s, method = method });
-        foreach (var (target, m, arg) in calls)
-            if (arg == null) b.onClick.AddPersistentListener(target, m);
-            else b.onClick.AddPersistentListener(target, m, arg);
-        return s;
-    }
-
-    /// <summary>A button that shrinks its panel away (ClosePanel); Escape presses it while it shows.</summary>
-    static ClosePanel Closer(Transform panel, string name)
-    {
-        var close = With<ClosePanel>(Btn(name, panel), "Close");
-        close.panelToClose = panel.gameObject;
-        return close;
-    }
-
     static Toggle Tog(string name, Transform parent)
     {
         var t = Img(name, parent).gameObject.AddComponent<Toggle>();

@@ -57,6 +57,23 @@ public static class SceneKit
             else b.onClick.AddPersistentListener(target, method, arg);
     }
 
+    /// <summary>Adds a script to a button's object; its onClick calls the script's method first, then the other calls.</summary>
+    public static T With<T>(Button b, string method, params (Object target, string method, object arg)[] calls) where T : Component
+    {
+        var s = b.gameObject.AddComponent<T>();
+        if (method != null) b.onClick.persistentCalls.Insert(0, new UnityEngine.Events.UnityEventBase.PersistentCall { target = s, method = method });
+        On(b, calls);
+        return s;
+    }
+
+    /// <summary>A button that shrinks its panel away (ClosePanel); Escape presses it while it shows.</summary>
+    public static ClosePanel Closer(Transform panel, string name)
+    {
+        var close = With<ClosePanel>(Btn(name, panel), "Close");
+        close.panelToClose = panel.gameObject;
+        return close;
+    }
+
     /// <summary>An object the scene holds inactive.</summary>
     public static GameObject Hidden(GameObject go)
     {
