@@ -9,7 +9,6 @@ using Xunit;
 public class MenuTests : GameTest
 {
     static int Today => (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay);
-    static int Diamonds => GameController.Instance.diamond;
 
     public MenuTests() => GlobalVariable.generalsale = 0;
 

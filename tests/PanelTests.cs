@@ -22,8 +22,7 @@ public class PanelTests : GameTest
 
     void Click(string path) => Run("click " + C + "/" + path);
     void Click(Component c) => Run("click " + PathOf(c));
-    static string Text(string path) => Get<Text>(path).text;
-    new string T(string path) => Text(C + "/" + path);
+    new string T(string path) => GameTest.T(C + "/" + path);
     new bool Shown(string path) => GameObject.Find(C + "/" + path) != null;
 
     /// <summary>Starts an endless battle on easy as the menu does, then (war) the ready panel's war.</summary>

@@ -9,7 +9,6 @@ using Xunit;
 /// <summary>The rules the battle jobs rest on: exp, ages, unit stats, class upgrades, daily mission, end of battle, exchange.</summary>
 public class RulesTests : GameTest
 {
-    static int Diamonds => GameController.Instance.diamond;
 
     [Fact]
     public void ExpStopsAt200AndTheLastAgeRefusesWhileHealthKeepsItsRatioPlusTenPercent()

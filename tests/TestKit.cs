@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
     protected static GameManager Gm => GameManager.Instance;
     protected static BaseManager Player => Gm.bases[0];
     protected static BaseManager Bot => Gm.bases[1];
+    protected static int Diamonds => GameController.Instance.diamond;
 
     protected GameTest()
     {
