@@ -37,7 +37,9 @@ public static class MenuScene
         ads.url_ads = Environment.GetEnvironmentVariable("ADS_URL") ?? "";
         var promo = ads.iconlogoqagame = Obj("Promo", ads.transform);
         promo.AddComponent<Animator>();
-        promo.AddComponent<UI2DSprite>().sprite2D = promo.AddComponent<UIButton>().normalSprite2D = Blank("Promo");
+        var tap = promo.AddComponent<UIButton>();
+        tap.onClick.Add(new EventDelegate(ads, "calldownlinkgamemyad"));
+        promo.AddComponent<UI2DSprite>().sprite2D = tap.normalSprite2D = Blank("Promo");
         Obj("Name", promo.transform).AddComponent<UILabel>();
         Obj("Text", promo.transform).AddComponent<UILabel>();
 

@@ -48,7 +48,7 @@ public static class Program
         }
     }
 
-    /// <summary>A Button's onClick, a Toggle's flip, else OnMouseOver with the mouse button down.</summary>
+    /// <summary>A Button's onClick, a Toggle's flip, an NGUI button's On Click list, else OnMouseOver with the mouse button down.</summary>
     public static void Click(string path, TextWriter output)
     {
         var go = GameObject.Find(path);
@@ -60,6 +60,7 @@ public static class Program
         }
         var button = go.GetComponent<Button>();
         var toggle = go.GetComponent<Toggle>();
+        var tap = go.GetComponent<UIButton>();
         if (button)
         {
             if (button.interactable && button.enabled)
@@ -69,6 +70,7 @@ public static class Program
             }
         }
         else if (toggle) toggle.isOn = !toggle.isOn;
+        else if (tap) { if (tap.enabled) EventDelegate.Execute(tap.onClick); }
         else
         {
             Input.PressMouse(0);
@@ -99,6 +101,7 @@ public static class Program
         var image = go.GetComponent<Image>();
         if (image && image.type == Image.Type.Filled) line += $" fill={image.fillAmount:0.##}";
         var toggle = go.GetComponent<Toggle>();
+        var tap = go.GetComponent<UIButton>();
         if (toggle) line += toggle.isOn ? " [on]" : " [off]";
         var button = go.GetComponent<Button>();
         if (button && !button.interactable) line += " (not interactable)";

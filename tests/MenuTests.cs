@@ -321,6 +321,11 @@ public class MenuTests : GameTest
         var rotated = Show("PELSAREXGlobal");
         Assert.Contains("Promo <iconlogogamebottomcenter>", rotated);
         Assert.Contains("Name \"Game A\"", rotated);
+        Run("click PELSAREXGlobal/Promo");
+        Assert.Equal("https://example.com/A", Host.Opened[^1]);
+        Assert.Contains("Promo <iconlogoqagameide>", Show("PELSAREXGlobal"));
+        Run("wait 2");
+        Assert.Contains("Promo <iconlogogamebottomcenter>", Show("PELSAREXGlobal"));
         PELSAREXGlobal.Instance.callhidemyad();
         Assert.Contains("Promo <iconlogoqagameide>", Show("PELSAREXGlobal"));
         Assert.Contains("AppsFlyer.trackAppLaunch", log.ToString());
