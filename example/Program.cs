@@ -101,7 +101,6 @@ public static class Program
         var image = go.GetComponent<Image>();
         if (image && image.type == Image.Type.Filled) line += $" fill={image.fillAmount:0.##}";
         var toggle = go.GetComponent<Toggle>();
-        var tap = go.GetComponent<UIButton>();
         if (toggle) line += toggle.isOn ? " [on]" : " [off]";
         var button = go.GetComponent<Button>();
         if (button && !button.interactable) line += " (not interactable)";
