@@ -38,7 +38,7 @@ public static class MenuScene
         var promo = ads.iconlogoqagame = Obj("Promo", ads.transform);
         promo.AddComponent<Animator>();
         var tap = promo.AddComponent<UIButton>();
-        tap.onClick.Add(new EventDelegate(ads, "calldownlinkgamemyad"));
+        tap.onClick.AddPersistentListener(ads, "calldownlinkgamemyad");
         promo.AddComponent<UI2DSprite>().sprite2D = tap.normalSprite2D = Blank("Promo");
         Obj("Name", promo.transform).AddComponent<UILabel>();
         Obj("Text", promo.transform).AddComponent<UILabel>();

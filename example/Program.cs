@@ -70,7 +70,7 @@ public static class Program
             }
         }
         else if (toggle) toggle.isOn = !toggle.isOn;
-        else if (tap) { if (tap.enabled) EventDelegate.Execute(tap.onClick); }
+        else if (tap) { if (tap.enabled) tap.onClick.Invoke(); }
         else
         {
             Input.PressMouse(0);
