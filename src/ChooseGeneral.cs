@@ -45,6 +45,10 @@ public class ChooseGeneral : MonoBehaviour
             GameController.Instance.ChoseBoss(age);
             warButton.interactable = true;
         }
+        else
+        {
+            warButton.interactable = false;
+        }
     }
     void arrow()
     {

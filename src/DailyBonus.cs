@@ -26,7 +26,7 @@ public class DailyBonus : MonoBehaviour {
 			GameController.Instance.diamondText.transform.parent.gameObject.SetActive(true);
 		}
 		else
-			showReward(soNgay);
+			showReward(soNgay%7);
 	}
 	public void EarnReward(){
 		// After a gap the streak restarts at day 1; on consecutive days it advances and wraps

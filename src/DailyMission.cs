@@ -73,6 +73,7 @@ public class DailyMission : MonoBehaviour {
 		age = getAge (time);
 		// The reward ranges from 10 to 30 inclusive.
 		rewardAmout = UnityEngine.Random.Range (10, 31);
+		current = 0;
 		PlayerPrefs.SetString ("MissionState", state.ToString ());
 		PlayerPrefs.SetInt ("MissionAmout", amout);
 		PlayerPrefs.SetString ("MissionTarget", target.ToString ());
@@ -351,6 +352,7 @@ public class DailyMission : MonoBehaviour {
 	}
 
 	void CheckMission (bool doing) {
+		PlayerPrefs.SetInt ("MissionCurrent", current);
 		GameController.Instance.progressText.text = GetProgression ();
 		// On success it stores progression 0 and today's day number. Later loads the same day
 		// return early, and the next day generates a new mission.

@@ -37,13 +37,13 @@ public class GameController : MonoBehaviour {
 
 	void Awake () {
 		// Instance is assigned before the duplicate check, so the latest Awake holds the static
-		// reference.
+		// reference and the older copy is destroyed.
 		Instance = this;
 		DontDestroyOnLoad(this);
 
 		GameController[] objs = FindObjectsOfType (typeof (GameController)) as GameController[];
 		if (FindObjectsOfType(GetType ()).Length > 1) {
-			Destroy (objs[0].gameObject);
+			Destroy ((objs[0] == this ? objs[1] : objs[0]).gameObject);
 		}
 
 		// GetInt returns 0 when the key is absent, so 5 starting diamonds are granted once.

@@ -47,9 +47,8 @@ public class LanguageManager : MonoBehaviour
             this.language = asset.name;
             this.data = new Dictionary<string, string>();
 
-            // Splits only on the platform newline, so a file saved with other line endings stays
-            // one line.
-            string[] data = asset.text.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
+            // Splits on any line ending, so a file saved on another platform reads the same.
+            string[] data = asset.text.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
             foreach (string d in data)
             {

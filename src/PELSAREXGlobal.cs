@@ -33,7 +33,7 @@ public class PELSAREXGlobal : MonoBehaviour
 
     void Start()
     {
-        if (mInstance)
+        if (mInstance && mInstance != this)
         {
             Destroy(gameObject);
         }
@@ -164,7 +164,7 @@ public class PELSAREXGlobal : MonoBehaviour
         {
             isshowingmyad = false;
 			iscallhidemyad = true;
-            StopCoroutine("RefreshTextureLogoMyAd");
+            StopAllCoroutines();
             iconlogoqagame.GetComponent<Animator>().Play("iconlogoqagameide");
             callsetupmyad();
         }

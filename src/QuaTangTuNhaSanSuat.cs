@@ -40,8 +40,9 @@ public class QuaTangTuNhaSanSuat : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the crate at once if an ad was already watched this session. StopAllCoroutines also
-    /// cancels the 30 second self-destroy.
+    /// Once an ad was watched this battle, the crate skips the WatchAd question (BaseManager gives
+    /// it no panel) and shows the ad at once. StopAllCoroutines also cancels the 30 second
+    /// self-destroy.
     /// </summary>
     public void NhanQuaNhanh()
     {

@@ -46,6 +46,8 @@ public class SoundAndMusicSetting : MonoBehaviour {
 
 	void Open() {
 		if (!open) {
+			// A close still sliding back must not hide the toggles after this.
+			StopAllCoroutines();
 			// Toggles rise 0.8 and 1.6 units above this object; close pulls them back onto it.
 			iTween.MoveTo(musicToggle.gameObject, iTween.Hash("position", transform.position + new Vector3(0, 0.8f), "time", 0.2f, "easeType", iTween.EaseType.linear));
 			iTween.MoveTo(soundToggle.gameObject, iTween.Hash("position", transform.position + new Vector3(0, 1.6f), "time", 0.2f, "easeType", iTween.EaseType.linear));
@@ -63,7 +65,7 @@ public class SoundAndMusicSetting : MonoBehaviour {
 	public void Close() {
 		if (open) {
 			// The flag is cleared before the coroutine runs, so a quick reopen is allowed while
-			// the toggles are still sliding back.
+			// the toggles are still sliding back; Open stops the coroutine.
 			open = false;
 			StartCoroutine(close());
 

@@ -79,7 +79,7 @@ public class Weapon : MonoBehaviour
     {
         if (banThang)
         {
-            currentDirection = new Vector2(1, 0.3f).normalized * magDir;
+            currentDirection = new Vector2(magDir, 0.3f).normalized;
         }
         if (effect)
         {

@@ -153,6 +153,13 @@ public class BattleTests : GameTest
         Time.timeScale = 4;
         Until(() => Spy.seen.Count == 11, 400);
         Assert.Equal(Enum.GetValues<AttackType>(), Spy.seen.OrderBy(t => t));
+        // A left-facing straight shooter with spawns and no target fires mirrored: up and to the left.
+        var gun = new GameObject("Gun").AddComponent<Weapon>();
+        (gun.banThang, gun.spawns, gun.force, gun.bullet) = (true, new[] { gun.transform }, 12, Gm.GetSoldierPrefab(SoldierClass.xathu, 3).weapon.bullet);
+        gun.setData(null, 1, 1, 0, -1);
+        gun.BulletAttack(null);
+        var shot = UnityEngine.Object.FindObjectsOfType<Bullet>().Last().rb.velocity;
+        Assert.True(shot.x < 0 && shot.y > 0);
         NoExceptions();
     }
 

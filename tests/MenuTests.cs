@@ -75,7 +75,9 @@ public class MenuTests : GameTest
         {
             Prefs(("LastDayPlayed", last), ("Days", days), ("Diamond", 0));
             Restart();
-            Run("wait 0.1", "click Canvas/DailyBonus/Panel/Claim", "wait 4");
+            Run("wait 0.1");
+            Assert.DoesNotContain("Earned", Show("Canvas/DailyBonus/Panel"));
+            Run("click Canvas/DailyBonus/Panel/Claim", "wait 4");
             Assert.Equal(10, Diamonds);
             Assert.Equal(1, PlayerPrefs.GetInt("Days"));
         }
@@ -261,26 +263,32 @@ public class MenuTests : GameTest
     public void DailyMissionIsRestoredShownAndAdvancedByBattleEvents()
     {
         Assert.Equal(1, PlayerPrefs.GetInt("MissonProgression"));
-        Prefs(("MissionState", "useAtLeast"), ("MissionAmout", 2), ("MissionTarget", "spell"), ("MissionTime", "atThe"),
+        Prefs(("MissionState", "useAtLeast"), ("MissionAmout", 3), ("MissionTarget", "spell"), ("MissionTime", "atThe"),
             ("MissionAge", 0), ("MissionCurrent", 1), ("RewardAmout", 12));
         Restart();
         ToRoot();
         Run("click Canvas/Play", "wait 2.5");
         var mission = Show("Canvas/Mission");
-        Assert.Contains("Text \"Use at least 2 spells at the 1st age\"", mission);
-        Assert.Contains("Progress \"Spells used 1/2\"", mission);
+        Assert.Contains("Text \"Use at least 3 spells at the 1st age\"", mission);
+        Assert.Contains("Progress \"Spells used 1/3\"", mission);
         var dm = GameController.Instance.dm;
         dm.Use(1);
-        Assert.Contains("Progress \"Spells used 0/2\"", Show("Canvas/Mission"));
+        Assert.Contains("Progress \"Spells used 0/3\"", Show("Canvas/Mission"));
         dm.Kill(0);
         dm.Use(0);
-        Assert.Contains("Progress \"Spells used 1/2\"", Show("Canvas/Mission"));
+        dm.Use(0);
+        Assert.Contains("Progress \"Spells used 2/3\"", Show("Canvas/Mission"));
         Run("click Canvas/Classic", "wait 1.5", "click Canvas/Easy", "wait 1.5");
         GameController.Instance.dm.Use(0);
         Assert.Equal("Completed", GameController.Instance.progressText.text);
         Run("wait 3.5");
         Assert.Equal(15 + 12, Diamonds);
         Assert.Equal((0, Today), (PlayerPrefs.GetInt("MissonProgression"), PlayerPrefs.GetInt("MissionToday")));
+        // The next day's mission, made while the game stays open, starts from nothing.
+        Prefs(("MissionToday", Today - 1));
+        GameController.Instance.ChangeScene(1);
+        Run("wait 1.5");
+        Assert.Equal(0, PlayerPrefs.GetInt("MissionCurrent"));
 
         Prefs(("MissionToday", Today));
         Restart();
@@ -310,6 +318,7 @@ public class MenuTests : GameTest
         Environment.SetEnvironmentVariable("ADS_URL", new Uri(ads).AbsoluteUri);
         Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", File("config.json", "{\"generalsale\": \"20\"}"));
         Restart();
+        Assert.NotNull(PELSAREXGlobal.Instance); // read before its Start, as another script may
         Run("wait 0.5");
         Assert.Equal(("ban", "int", "med", "rew", true), (GlobalVariable.banneradmob, GlobalVariable.interadmob,
             GlobalVariable.mediationinteradmob, GlobalVariable.mediationrewardedvideoadmob, GlobalVariable.mediationadmob));
@@ -346,5 +355,10 @@ public class MenuTests : GameTest
         var table = Assert.Single(LanguageManager.Instance.datas);
         Assert.Equal("English", table.language);
         Assert.Equal("Play", table.data["play"]);
+        foreach (var newline in new[] { "\r\n", "\n" })
+        {
+            var other = new LanguageManager.LanguageData(new TextAsset("play|Play" + newline + "store|Store" + newline));
+            Assert.Equal(("Play", "Store"), (other.data["play"], other.data["store"]));
+        }
     }
 }
