@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 9 (battle events), 12–16, 19, 20, 22, 23 and 24 (alerts, FPS): the battle scene.</summary>
+/// <summary>The battle scene: war, gold, hires, fights, the computer, ages, skills, crates, the end of battle, alerts and the frame rate.</summary>
 public class BattleTests : GameTest
 {
     static int Gold => int.Parse(T("Canvas/Info/Gold/Text"));

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 25: the TwoDLaserPack demo scripts, which no scene of this program holds, each on an object.</summary>
+/// <summary>The TwoDLaserPack demo scripts, which no scene of this program holds, each on an object.</summary>
 public class LaserPackTests : GameTest
 {
     static void NextDemoButton()

@@ -5,7 +5,7 @@ using OnePF;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1–11: the menu scene, driven by the example's commands.</summary>
+/// <summary>The menu scene, driven by the example's commands.</summary>
 public class MenuTests : GameTest
 {
     static int Today => (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay);

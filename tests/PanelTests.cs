@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 (income, exchange), 17, 18, 21 and 24 (notices): the battle's panels, driven by clicks.</summary>
+/// <summary>The battle's panels (turrets, upgrades, income, exchange, speed, notices), driven by clicks.</summary>
 public class PanelTests : GameTest
 {
     string C; // the battle canvas
