@@ -10,7 +10,7 @@ public class Bullet : MonoBehaviour
 {
     int d;
     int aP;
-    int layer;
+    int enemyLayer;
     bool pushBack;
     bool used;
     bool damageOverTime;
@@ -37,7 +37,7 @@ public class Bullet : MonoBehaviour
         this.d = d;
         this.pushBack = pushBack;
         this.aP = aP;
-        layer = enemyLayer;
+        this.enemyLayer = enemyLayer;
         rb = GetComponent<Rigidbody2D>();
         if (!useGravity)
             rb.gravityScale = 0;
@@ -54,7 +54,7 @@ public class Bullet : MonoBehaviour
     {
         this.d = d;
         this.aP = aP;
-        layer = enemyLayer;
+        this.enemyLayer = enemyLayer;
         rb = GetComponent<Rigidbody2D>();
         damageOverTime = true;
         // Two seconds outlives the four ticks at 0.25 s each, so every tick runs.
@@ -66,7 +66,7 @@ public class Bullet : MonoBehaviour
     {
         if (!damageOverTime)
         {
-            if (collision.gameObject.layer == layer)
+            if (collision.gameObject.layer == enemyLayer)
             {
                 // used stops a second trigger in the same frame from hitting again before Destroy
                 // takes effect.
@@ -76,7 +76,7 @@ public class Bullet : MonoBehaviour
                     {
                         // An explosion replaces the direct hit, so the struck collider is damaged
                         // only if it lies inside the radius.
-                        explose(explosionRadius, LayerMask.GetMask(LayerMask.LayerToName(this.layer)));
+                        explode(explosionRadius, LayerMask.GetMask(LayerMask.LayerToName(enemyLayer)));
                     }
                     else
                     {
@@ -128,7 +128,7 @@ public class Bullet : MonoBehaviour
 
                 if (explosion)
                 {
-                    explose(explosionRadius, LayerMask.GetMask(LayerMask.LayerToName(this.layer)));
+                    explode(explosionRadius, LayerMask.GetMask(LayerMask.LayerToName(enemyLayer)));
                 }
                 used = true;
                 if (hieuUngPrefab)
@@ -153,13 +153,13 @@ public class Bullet : MonoBehaviour
         }
     }
 
-    private void explose(float radius, LayerMask layers)
+    private void explode(float radius, LayerMask layers)
     {
-        // Radius 2 centred at (0,0) takes every enemy collider within 2 units.
+        // Takes every enemy collider within radius of the bullet.
         var colliders = Physics2D.OverlapCircleAll(transform.position, radius, layers.value);
         if (colliders.Length > 0)
         {
-            var soldiers = new List<Health>();
+            var damaged = new List<Health>();
             foreach (var collider in colliders)
             {
                 var health = collider.attachedRigidbody.GetComponent<Health>();
@@ -167,9 +167,9 @@ public class Bullet : MonoBehaviour
                 {
                     var soldier = health.soldier;
                     // A unit with several colliders is damaged only once per blast.
-                    if (!soldiers.Contains(health))
+                    if (!damaged.Contains(health))
                     {
-                        soldiers.Add(health);
+                        damaged.Add(health);
                         if (soldier)
                         {
                             soldier.TakeDamage(d, aP);
@@ -191,19 +191,19 @@ public class Bullet : MonoBehaviour
     IEnumerator FireAttack()
     {
         int attackTimes = 4;
-        var soldiers = new List<Health>();
+        var damaged = new List<Health>();
         while (attackTimes > 0)
         {
             yield return new WaitForSeconds(0.25f);
             attackTimes--;
             // The box is 0.5 wide and 1 tall; armour piercing is fixed at 50 here, not aP.
-            var cols = Physics2D.OverlapBoxAll(transform.position, new Vector2(0.5f, 1), 0, LayerMask.GetMask(LayerMask.LayerToName(layer)));
+            var cols = Physics2D.OverlapBoxAll(transform.position, new Vector2(0.5f, 1), 0, LayerMask.GetMask(LayerMask.LayerToName(enemyLayer)));
             foreach (var collider in cols)
             {
                 var health = collider.attachedRigidbody.GetComponent<Health>();
-                if (!soldiers.Contains(health))
+                if (!damaged.Contains(health))
                 {
-                    soldiers.Add(health);
+                    damaged.Add(health);
                     var soldier = health.soldier;
                     if (soldier)
                     {
@@ -217,7 +217,7 @@ public class Bullet : MonoBehaviour
             }
             // Clearing each tick lets the same unit be hit again on the next tick, up to four
             // times.
-            soldiers.Clear();
+            damaged.Clear();
         }
     }
 }

@@ -15,7 +15,7 @@ public class DailyBonus : MonoBehaviour {
 		lastDayPlayed =PlayerPrefs.GetInt("LastDayPlayed");
 
 		soNgay=PlayerPrefs.GetInt("Days");
-		currentDay = System.DateTime.Now.Ticks/(long)System.TimeSpan.TicksPerDay;
+		currentDay = System.DateTime.Now.Ticks/System.TimeSpan.TicksPerDay;
 		// Missing more than one day resets the streak for the display.
 		if(currentDay-lastDayPlayed>1)
 			soNgay=0;
@@ -71,8 +71,8 @@ public class DailyBonus : MonoBehaviour {
 	/// <summary>
 	/// Any value outside 1..7 pays like day 1.
 	/// </summary>
-	int getRewardAmount(int days){
-		switch(days){
+	int getRewardAmount(int day){
+		switch(day){
 			case 1:
 			return 10;
 			case 2:

@@ -47,8 +47,8 @@ public class GameController : MonoBehaviour {
 		}
 
 		// GetInt returns 0 when the key is absent, so 5 starting diamonds are granted once.
-		bool donegiverandomdiamond = PlayerPrefs.GetInt ("landauchoi") == 0 ? true : false;
-		if (donegiverandomdiamond) {
+		bool firstLaunch = PlayerPrefs.GetInt ("landauchoi") == 0;
+		if (firstLaunch) {
 			PlayerPrefs.SetInt ("Diamond", 5);
 			PlayerPrefs.SetInt ("landauchoi", 1); // completed sign
 		}
@@ -91,8 +91,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	public bool GetGeneral (int age) {
-		int temp = PlayerPrefs.GetInt ("General" + age);
-		if (temp == 1) {
+		if (PlayerPrefs.GetInt ("General" + age) == 1) {
 			return true;
 		}
 		else {
@@ -197,17 +196,17 @@ public class GameController : MonoBehaviour {
 		// not depend on this count and is added after the icons land.
 		int diamondCount = 12;
 		while (diamondCount > 0) {
-			GameObject diamondsr = (GameObject) Instantiate (diamondPrefab, from + 
+			GameObject flyingDiamond = Instantiate (diamondPrefab, from + 
 				new Vector3 (UnityEngine.Random.Range (-0.4f, 0.4f), UnityEngine.Random.Range (-0.4f, 0.4f), 0), Quaternion.identity);
-			iTween.ScaleTo (diamondsr, iTween.Hash ("scale", Vector3.one, "time", 0.1f, "easeType", iTween.EaseType.linear, "ignoretimescale", true));
-			diamonds.Add (diamondsr);
+			iTween.ScaleTo (flyingDiamond, iTween.Hash ("scale", Vector3.one, "time", 0.1f, "easeType", iTween.EaseType.linear, "ignoretimescale", true));
+			diamonds.Add (flyingDiamond);
 			diamondCount--;
 			yield return new WaitForSecondsRealtime (0.05f);
 		}
 		yield return new WaitForSecondsRealtime (0.2f);
-		foreach (GameObject diamondsr in diamonds) {
-			iTween.MoveTo (diamondsr, iTween.Hash ("position", toPos, "time", 0.5f, "easeType", iTween.EaseType.linear, "ignoretimescale", true));
-			StartCoroutine (destroyFlyDiamond (diamondsr, 0.5f));
+		foreach (GameObject flyingDiamond in diamonds) {
+			iTween.MoveTo (flyingDiamond, iTween.Hash ("position", toPos, "time", 0.5f, "easeType", iTween.EaseType.linear, "ignoretimescale", true));
+			StartCoroutine (destroyFlyDiamond (flyingDiamond, 0.5f));
 		}
 		yield return new WaitForSecondsRealtime (0.5f);
 		addDiamond (amount);

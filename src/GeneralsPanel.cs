@@ -27,8 +27,8 @@ public class GeneralsPanel : MonoBehaviour
             generals[i].salePercent = GlobalVariable.generalsale;
             generals[i].GetComponent<Button>().interactable = true;
             generals[i].lockImg.gameObject.SetActive(false);
-            bool check = GameController.Instance.GetGeneral(generals[i].age) ;
-            if(check)
+            bool conquered = GameController.Instance.GetGeneral(generals[i].age) ;
+            if(conquered)
             {
                 generals[i].unlock.GetComponentInChildren<Text>().text = "Conquered";
                 generals[i].unlock.GetComponent<Image>().sprite = conqueredSpr;
@@ -82,15 +82,15 @@ public class GeneralsPanel : MonoBehaviour
         }
 
         // The selected card is scaled to 1 and the others to 0.8 to mark the choice.
-        foreach(ChooseGeneral child in generals)
+        foreach(ChooseGeneral card in generals)
         {
-            if(child == general)
+            if(card == general)
             {
-                iTween.ScaleTo(child.gameObject,Vector3.one,0.25f);
+                iTween.ScaleTo(card.gameObject,Vector3.one,0.25f);
             }
             else
             {
-                iTween.ScaleTo(child.gameObject,Vector3.one * 0.8f,0.25f);
+                iTween.ScaleTo(card.gameObject,Vector3.one * 0.8f,0.25f);
             }
         }
     }

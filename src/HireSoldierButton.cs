@@ -26,15 +26,15 @@ public class HireSoldierButton : MonoBehaviour
     public Sprite geIcon (int age) {
         return icons[age];
     }
-    public void LockTheBtn(bool ltb){
-        LockTheBtn(ltb,0);
+    public void LockTheBtn(bool isLocked){
+        LockTheBtn(isLocked,0);
     }
     /// <summary>
     /// Locking with a cost stores it for UnlockBtn; unlocking resets it to zero.
     /// </summary>
-    public void LockTheBtn(bool ltb,int unlockCost){
+    public void LockTheBtn(bool isLocked,int unlockCost){
         this.unlockCost=unlockCost;
-        locked=ltb;
+        locked=isLocked;
         lockImg.gameObject.SetActive(locked);
     }
     /// <summary>
@@ -88,8 +88,8 @@ public class HireSoldierButton : MonoBehaviour
     IEnumerator Show(float time){
         float leftTime=time;
         while(leftTime>0){   
-                fillImg.fillAmount = (leftTime*1f)/time;
-                leftTime-=1*Time.deltaTime;
+                fillImg.fillAmount = leftTime/time;
+                leftTime-=Time.deltaTime;
                 yield return new WaitForEndOfFrame();
         }
         fillImg.fillAmount=0;

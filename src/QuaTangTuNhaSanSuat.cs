@@ -11,11 +11,11 @@ public class QuaTangTuNhaSanSuat : MonoBehaviour
     public GameObject Gold;
     public GameObject chuaMo;
     public GameObject daMo;
-    private BoxCollider2D colllider;
+    private BoxCollider2D boxCollider;
 
     private void Awake()
     {
-        colllider = GetComponent<BoxCollider2D>();
+        boxCollider = GetComponent<BoxCollider2D>();
     }
 
     private void Start()
@@ -27,7 +27,7 @@ public class QuaTangTuNhaSanSuat : MonoBehaviour
 
     private void enableCollider()
     {
-        colllider.enabled = true;
+        boxCollider.enabled = true;
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -55,9 +55,9 @@ public class QuaTangTuNhaSanSuat : MonoBehaviour
 
     public void NhanQua()
     {
-        UnityEvent ue1 = new UnityEvent();
-        ue1.AddListener(initrewardedgift);
-        AdManager.Instance.ShowAd(ue1, string.Empty);
+        UnityEvent onRewarded = new UnityEvent();
+        onRewarded.AddListener(initrewardedgift);
+        AdManager.Instance.ShowAd(onRewarded, string.Empty);
         AppsFlyer.trackEvent("af_videorewared", "call video rewarded more coins in gameplay");
     }
 

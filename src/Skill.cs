@@ -79,8 +79,8 @@ public class Skill : MonoBehaviour
 
     IEnumerator DeadRay()
     {
-        // ss makes sure each soldier is hit only once, however many frames the ray overlaps it.
-        List<Soldier> ss = new List<Soldier>();
+        // hitSoldiers makes sure each soldier is hit only once, however many frames the ray overlaps it.
+        List<Soldier> hitSoldiers = new List<Soldier>();
         Transform dr = Instantiate(deadRay, new Vector3(-8.8f * direction, 0, 0), Quaternion.identity);
         int dmg = dr.GetComponent<SkillEffect>().d;
         while (Mathf.Abs(dr.position.x) < 9f)
@@ -92,10 +92,10 @@ public class Skill : MonoBehaviour
             foreach (Collider2D c in cols)
             {
                 Health h = c.attachedRigidbody.GetComponent<Health>();
-                if (h && h.soldier && !ss.Contains(h.soldier))
+                if (h && h.soldier && !hitSoldiers.Contains(h.soldier))
                 {
                     h.soldier.TakeDamage(dmg, 50);
-                    ss.Add(h.soldier);
+                    hitSoldiers.Add(h.soldier);
                 }
             }
             yield return new WaitForEndOfFrame();

@@ -65,10 +65,10 @@ public class SkillEffect : MonoBehaviour
             GameObject go = Instantiate(collideEffect, transform.position, collideEffect.transform.rotation);
             if (SoundManager.Instance.muteEffect == 0)
             {
-                AudioSource as1 = go.GetComponent<AudioSource>();
-                if (as1)
+                AudioSource hitSound = go.GetComponent<AudioSource>();
+                if (hitSound)
                 {
-                    as1.Play();
+                    hitSound.Play();
                 }
             }
             Destroy(go, 3);
@@ -77,7 +77,7 @@ public class SkillEffect : MonoBehaviour
         if (cols.Length > 0)
         {
             // A soldier with several colliders is damaged only once.
-            List<Soldier> ss = new List<Soldier>();
+            List<Soldier> hitSoldiers = new List<Soldier>();
             foreach (Collider2D c in cols)
             {
                 Health h = c.attachedRigidbody.GetComponent<Health>();
@@ -85,9 +85,9 @@ public class SkillEffect : MonoBehaviour
                 if (h && h.soldier)
                 {
                     Soldier s = h.soldier;
-                    if (!ss.Contains(s))
+                    if (!hitSoldiers.Contains(s))
                     {
-                        ss.Add(s);
+                        hitSoldiers.Add(s);
                         s.TakeDamage(d, 50);
                     }
                 }

@@ -184,8 +184,8 @@ public class SoldierIndexsManager : MonoBehaviour {
     /// Price of the next level from the current level: 0 costs 500, 1 costs 2500, 2 costs 5000. Any
     /// other level is free, though level 3 is already refused.
     /// </summary>
-    public int getgold(int i){
-        switch (i) {
+    public int getgold(int level){
+        switch (level) {
         case 0:
             return 500;
         case 1:

@@ -21,22 +21,22 @@ public class SoldierSounds : MonoBehaviour {
 
 	public AudioSource source;
 
-	List<AudioSource> ass;
+	List<AudioSource> audioSources;
 
 	public AudioSource noitaiSource;
 
     public void Mute () {
-        foreach (AudioSource source in ass)
+        foreach (AudioSource audioSource in audioSources)
         {
-            source.Stop();
+            audioSource.Stop();
         }
     }
 
     public void Unmute () {
-        foreach (AudioSource source in ass)
+        foreach (AudioSource audioSource in audioSources)
         {
-            if (source.loop) {
-                source.Play();
+            if (audioSource.loop) {
+                audioSource.Play();
             }
         }
     }
@@ -45,7 +45,7 @@ public class SoldierSounds : MonoBehaviour {
 	void Start () {
 		// All AudioSources on the object are collected once, so Mute and Unmute only reach sources
 		// present at Start.
-		ass = new List<AudioSource> (GetComponents <AudioSource> ());
+		audioSources = new List<AudioSource> (GetComponents <AudioSource> ());
 
         if (lientuc)
         {

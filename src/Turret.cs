@@ -38,12 +38,12 @@ public class Turret : MonoBehaviour {
 	/// </summary>
 	public void SetData(BaseManager bm){
 		direction = bm.direction;
-		SoldierIndexsManager turtretIM = bm.GetClass(SoldierClass.turret);
+		SoldierIndexsManager turretIM = bm.GetClass(SoldierClass.turret);
 		// Each range level adds 16.6%; e.g. originRange 6 at level 3 gives 6*1.498 = 8.99.
-		Range = originRange*(1+turtretIM.rangeLvl*0.166f);
+		Range = originRange*(1+turretIM.rangeLvl*0.166f);
 		// The cast truncates toward zero, so small bonuses on low damage can round away.
-		minDamage = (int)(originMinDamage*(1+GameManager.Instance.GetUpgradePercent(turtretIM.damageLvl)));
-		maxDamage = (int)(originMaxDamage*(1+GameManager.Instance.GetUpgradePercent(turtretIM.damageLvl)));
+		minDamage = (int)(originMinDamage*(1+GameManager.Instance.GetUpgradePercent(turretIM.damageLvl)));
+		maxDamage = (int)(originMaxDamage*(1+GameManager.Instance.GetUpgradePercent(turretIM.damageLvl)));
 	}
 	public void AddOrderLayer(int amount){
 		for(int i=0;i<sprrs.Length;i++)
@@ -55,7 +55,7 @@ public class Turret : MonoBehaviour {
 		if (enemy!=null && (distance =Mathf.Abs(enemy.transform.position.x-spawnPoints[0].transform.position.x))<=Range) {
 			todirection=(enemy.transform.position-spawnPoints[0].transform.position);
 			if(lookingTarget){
-				transform.rotation = Quaternion.FromToRotation(Vector2.right*(float)direction,todirection);
+				transform.rotation = Quaternion.FromToRotation(Vector2.right*direction,todirection);
 			}
 			if(!TurretAtk){
 				animator.SetBool("Attack", true);
@@ -66,7 +66,7 @@ public class Turret : MonoBehaviour {
 			// Aims half a unit above the boss's pivot.
 			todirection=(boss.transform.position-spawnPoints[0].transform.position+ new Vector3(0,.5f,0));
 			if(lookingTarget){
-				transform.rotation = Quaternion.FromToRotation(Vector2.right*(float)direction,todirection);
+				transform.rotation = Quaternion.FromToRotation(Vector2.right*direction,todirection);
 			}
 			if(!TurretAtk){
 				animator.SetBool("Attack", true);
@@ -84,7 +84,7 @@ public class Turret : MonoBehaviour {
 	/// </summary>
 	public void Shoot(){
 		foreach(var spawn in spawnPoints){
-			Bullet bullet = Instantiate(bulletPrefabs,spawn.position,Quaternion.FromToRotation(Vector2.right*(float)direction,todirection));
+			Bullet bullet = Instantiate(bulletPrefabs,spawn.position,Quaternion.FromToRotation(Vector2.right*direction,todirection));
 			bullet.setData(finalDamage, 70, todirection, bulletSpeed, GameManager.Instance.GetEnemyLayer(gameObject.layer),false);
 		}
 		SoundManager.Instance.PlayEffect(soundEffect,false,transform.position);

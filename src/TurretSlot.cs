@@ -59,8 +59,8 @@ public class TurretSlot : MonoBehaviour
 	public bool BuySlot(){
 		// A negative amount spends gold; addGold returns false and nothing is bought when gold is
 		// short.
-		bool bought = GameManager.Instance.bases[0].addGold(-cost);
-		if(bought){
+		bool paid = GameManager.Instance.bases[0].addGold(-cost);
+		if(paid){
 			GetComponent<Image>().color = Color.white;
 			this.bought = true;
 			GameController.Instance.dm.Build(manager.bm.currentAge);
@@ -71,8 +71,8 @@ public class TurretSlot : MonoBehaviour
 
 
 	public bool BuildTurret(Turret turretPrefab){
-		bool bought = GameManager.Instance.bases[0].addGold(-turretPrefab.cost);
-		if(bought){
+		bool paid = GameManager.Instance.bases[0].addGold(-turretPrefab.cost);
+		if(paid){
 			Turret newTurret = Instantiate(turretPrefab,transform.position,Quaternion.identity);
 			GameManager.Instance.MoveToLayer(newTurret.transform,gameObject.layer);
 			// Stats come from the BaseManager above this slot's grandparent, not from manager.bm.

@@ -11,8 +11,8 @@ public class TurretsManager : MonoBehaviour {
     public BaseManager bm;
     public TurretSlot[] slots;
     public AITurret[] AISlots;
-    Health fh,gh;
-    int i=0;
+    Health enemyHealth,bossHealth;
+    int scanIndex=0;
     void Awake () {
         Instance=this;
     }
@@ -63,34 +63,34 @@ public class TurretsManager : MonoBehaviour {
         RaycastHit2D firstEnemy = Physics2D.Raycast(new Vector2(transform.position.x,0.1f),Vector2.right*bm.direction,10f,bm.enemyMask);
         RaycastHit2D boss = Physics2D.Raycast(new Vector2(transform.position.x,-1.5f),Vector2.right*bm.direction,10f,bm.enemyMask);
         if(firstEnemy.collider){
-            // fh and gh keep their last values when the ray hits nothing, so a turret may still be
-            // handed the previous target.
-            fh=firstEnemy.collider.attachedRigidbody.GetComponent<Health>();
+            // enemyHealth and bossHealth keep their last values when the ray hits nothing, so a
+            // turret may still be handed the previous target.
+            enemyHealth=firstEnemy.collider.attachedRigidbody.GetComponent<Health>();
         } 
         if(boss.collider) {
-            gh =boss.collider.attachedRigidbody.GetComponent<Health>();
+            bossHealth =boss.collider.attachedRigidbody.GetComponent<Health>();
         }
         // Only one turret scans per frame, cycling through the slots; with n slots each turret
         // re-aims every n frames. The player's slots take precedence over AISlots.
         if(slots.Length>0){
-            if(slots[i].currentTurret!=null){
-                slots[i].currentTurret.ScanEnemy(fh,gh);
+            if(slots[scanIndex].currentTurret!=null){
+                slots[scanIndex].currentTurret.ScanEnemy(enemyHealth,bossHealth);
             }
-            i++;
-            if(i>=slots.Length){    
-                i=0;
+            scanIndex++;
+            if(scanIndex>=slots.Length){    
+                scanIndex=0;
             }
-            if(fh || gh)
+            if(enemyHealth || bossHealth)
                 return;
         } else if(AISlots.Length>0){
-            if(AISlots[i].currentTurret!=null){
-                AISlots[i].currentTurret.ScanEnemy(fh,gh);
+            if(AISlots[scanIndex].currentTurret!=null){
+                AISlots[scanIndex].currentTurret.ScanEnemy(enemyHealth,bossHealth);
             }
-            i++;
-            if(i>=AISlots.Length){    
-                i=0;
+            scanIndex++;
+            if(scanIndex>=AISlots.Length){    
+                scanIndex=0;
             }
-            if(fh || gh)
+            if(enemyHealth || bossHealth)
                 return;
         }
     }
