@@ -81,13 +81,13 @@ public class BaseManager : MonoBehaviour {
     public QuaTangTuNhaSanSuat qua { get; private set; }
     private Health fHealth;
     private Health gHealth;
-    private int times;
+    private int aiUpgradesLeft;
     private int upgradeOffset;
     private IEnumerator training;
     private int[,] skillMatrix = new int[4, 8];
     private float skillWait;
     private bool bossPrepare;
-    private int[,] fireBossMatrix = new int[4, 8];
+    private int[,] hireBossMatrix = new int[4, 8];
     private int skillOffset;
     // Use this for initialization
     private void Awake() {
@@ -95,7 +95,7 @@ public class BaseManager : MonoBehaviour {
         trainedSoldiers = new List<Soldier>();
         trainedFlys = new List<Soldier>();
         setSkillData();
-        setPerentOfBoss();
+        setPercentOfBoss();
     }
     void Start() {
         enemyMask = GameManager.Instance.GetEnemyLayers(gameObject.layer);
@@ -116,7 +116,7 @@ public class BaseManager : MonoBehaviour {
             // The AI skill cooldown is 210 - 10 * difficulty seconds, for example 180 at
             // difficulty 3.
             skillDelay = 210 - 10 * GameController.Instance.difficulty;
-            times = GameController.Instance.difficulty <= 1 ? 48 : 48;
+            aiUpgradesLeft = GameController.Instance.difficulty <= 1 ? 48 : 48;
         }
         // The starting exp goes through AddExp so the player's bar and upgrade button refresh.
         AddExp(20);
@@ -244,18 +244,18 @@ public class BaseManager : MonoBehaviour {
             if (toBattleField) {
                 // Two rays look 24 units ahead toward the enemy, one at y 0.1 and one at y -1.5.
                 // Their hits are passed to every marching soldier.
-                var enemyB = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 24, enemyMask);
-                var enemyF = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 24, enemyMask);
-                if (enemyB.collider) {
-                    fHealth = enemyB.collider.attachedRigidbody.GetComponent<Health>();
+                var flyHit = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 24, enemyMask);
+                var gHit = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 24, enemyMask);
+                if (flyHit.collider) {
+                    fHealth = flyHit.collider.attachedRigidbody.GetComponent<Health>();
                     // A hit from the upper ray counts only if it belongs to a soldier; otherwise
                     // it is ignored.
                     if (fHealth && !fHealth.soldier) {
                         fHealth = null;
                     }
                 }
-                if (enemyF.collider) {
-                    gHealth = enemyF.collider.attachedRigidbody.GetComponent<Health>();
+                if (gHit.collider) {
+                    gHealth = gHit.collider.attachedRigidbody.GetComponent<Health>();
                 }
                 if (trainedSoldiers.Count == 0 && trainedFlys.Count == 0) {
                     toBattleField = false;
@@ -419,10 +419,10 @@ public class BaseManager : MonoBehaviour {
 
     public bool HireASoldier(SoldierClass sc) {
         if (!war) return false;
-        Soldier newSoldier = null;
+        Soldier soldierPrefab = null;
         if (sc == SoldierClass.boss) {
             if (!AI) {
-                newSoldier = GameManager.Instance.GetSoldierPrefab(sc, getAvaiableGeneral(this.currentAge));
+                soldierPrefab = GameManager.Instance.GetSoldierPrefab(sc, getAvaiableGeneral(this.currentAge));
             } else {
                 // With more than 4 population the AI enters boss preparation. While bossPrepare is
                 // true, every non-boss hire is refused further down.
@@ -435,15 +435,15 @@ public class BaseManager : MonoBehaviour {
                 } else {
                     this.bossPrepare = false;
                 }
-                newSoldier = GameManager.Instance.GetSoldierPrefab(sc, currentAge);
+                soldierPrefab = GameManager.Instance.GetSoldierPrefab(sc, currentAge);
             }
 
         } else {
             if (this.bossPrepare) return false;
-            newSoldier = GameManager.Instance.GetSoldierPrefab(sc, currentAge);
+            soldierPrefab = GameManager.Instance.GetSoldierPrefab(sc, currentAge);
         }
         // Population is checked before gold is taken, so a refused hire spends nothing.
-        if (population + newSoldier.population > maxPopulation) {
+        if (population + soldierPrefab.population > maxPopulation) {
             if (!AI) {
                 AlertCenter.current.Alert(info.populationText.transform.parent.gameObject);
             }
@@ -451,25 +451,25 @@ public class BaseManager : MonoBehaviour {
         }
         if (!AI) {
             // Only the player pays gold; AI hires are free.
-            bool daTuDu = addGold(-GetClass(newSoldier.sildierClass).goldCost);
+            bool daTuDu = addGold(-GetClass(soldierPrefab.sildierClass).goldCost);
             if (!daTuDu) {
                 AlertCenter.current.Alert(info.goldText.transform.parent.gameObject);
                 return false;
             }
         }
-        addPopulation(newSoldier.population);
-        Vector2 tmp;
+        addPopulation(soldierPrefab.population);
+        Vector2 spawnPos;
         if (sc == SoldierClass.fly) {
-            tmp = (Vector2)spawnPoint.position + new Vector2(Random.Range(-.1f, .1f), 2);
+            spawnPos = (Vector2)spawnPoint.position + new Vector2(Random.Range(-.1f, .1f), 2);
         } else {
-            tmp = (Vector2)spawnPoint.position + new Vector2(Random.Range(-.1f, .1f), 0);
+            spawnPos = (Vector2)spawnPoint.position + new Vector2(Random.Range(-.1f, .1f), 0);
         }
-        Soldier ins = Instantiate(newSoldier, tmp, Quaternion.identity);
-        ins.transform.localScale = new Vector2(.8f, .8f);
-        ins.transform.GetChild(0).eulerAngles = new Vector3(0, direction == 1 ? 0 : 180, 0);
-        ins.SetDirection(direction);
-        prepareSoldiers.Add(ins);
-        ins.prepareToTraining(layer);
+        Soldier spawned = Instantiate(soldierPrefab, spawnPos, Quaternion.identity);
+        spawned.transform.localScale = new Vector2(.8f, .8f);
+        spawned.transform.GetChild(0).eulerAngles = new Vector3(0, direction == 1 ? 0 : 180, 0);
+        spawned.SetDirection(direction);
+        prepareSoldiers.Add(spawned);
+        spawned.prepareToTraining(layer);
         // A coroutine is started only when the queue was empty. Later entries are started one by
         // one through checkTraining when the previous one finishes.
         if (prepareSoldiers.Count == 1) {
@@ -583,12 +583,12 @@ public class BaseManager : MonoBehaviour {
     }
 
     public bool addPopulation(int amout) {
-        int tmp = population + amout;
+        int newPopulation = population + amout;
         // A change that would leave 0..maxPopulation is refused and leaves population as it was.
-        if (tmp > maxPopulation || tmp < 0) {
+        if (newPopulation > maxPopulation || newPopulation < 0) {
             return false;
         }
-        population = tmp;
+        population = newPopulation;
         if (!AI) {
             info.populationText.text = population + "/" + maxPopulation;
         }
@@ -596,8 +596,8 @@ public class BaseManager : MonoBehaviour {
     }
 
     public bool addGold(int amout) {
-        int tmp = gold + amout;
-        if (tmp >= 0) {
+        int newGold = gold + amout;
+        if (newGold >= 0) {
             // Only spending is reported to dm, with a positive amount.
             if (amout < 0) {
                 GameController.Instance.dm.SpendGold(currentAge, -amout);
@@ -620,7 +620,7 @@ public class BaseManager : MonoBehaviour {
         // The check is strictly below zero, so a base at exactly 0 health still takes hits.
         if (health.health < 0)
             return;
-        bool truesad = health.TakeDamage(amout);
+        bool isDead = health.TakeDamage(amout);
         if (info) {
             info.healthBar.fillAmount = health.health / (float)health.maxHealth;
         }
@@ -633,7 +633,7 @@ public class BaseManager : MonoBehaviour {
                 GameManager.Instance.Warning();
             }
         }
-        if (truesad) {
+        if (isDead) {
             // In Generals, destroying the AI base summons a boss instead of ending the match.
             if (GameController.Instance.gameMode == GameMode.Generals) {
                 if (AI) {
@@ -642,14 +642,14 @@ public class BaseManager : MonoBehaviour {
                     GameManager.Instance.GameOver(false);
                 }
             } else {
-                GameManager.Instance.GameOver(AI ? true : false);
+                GameManager.Instance.GameOver(AI);
             }
         }
     }
     public bool UpgradeIncome() {
         // The next level costs 700, 1400, then 2500 gold. The level stays at 3 or below, and gold
         // is only taken when affordable.
-        if (incomeLvl < 3 && addGold(-getUpgradeIncomCost(incomeLvl + 1))) {
+        if (incomeLvl < 3 && addGold(-getUpgradeIncomeCost(incomeLvl + 1))) {
             incomeLvl++;
             return true;
         }
@@ -727,59 +727,59 @@ public class BaseManager : MonoBehaviour {
     }
     private void AIOpenHireBoss() {
         int bossPercent = hireBossPercent();
-        int tmpPercent = 100 - bossPercent;
+        int remainingPercent = 100 - bossPercent;
         // The non-boss share is split in sixths; holders[5] takes the remainder so the total stays
         // 100. With bossPercent 15: 85 / 6 = 14, five holders get 14 (70), holders[5] gets 15, and
         // the boss gets 15.
-        int offsetPercent = tmpPercent / 6;
+        int offsetPercent = remainingPercent / 6;
         for (int i = 0; i < 5; i++) {
             holders[i].SetPercent(offsetPercent);
-            tmpPercent -= offsetPercent;
+            remainingPercent -= offsetPercent;
         }
-        holders[5].SetPercent(tmpPercent);
+        holders[5].SetPercent(remainingPercent);
         holders[6].SetPercent(bossPercent);
     }
     private int hireBossPercent() {
         // Boss chance by [difficulty, age]; it is zero on the two lowest difficulties.
-        return this.fireBossMatrix[GameController.Instance.difficulty, currentAge];
+        return this.hireBossMatrix[GameController.Instance.difficulty, currentAge];
     }
-    private void setPerentOfBoss() {
+    private void setPercentOfBoss() {
         //Easy
-        fireBossMatrix[0, 0] = 0;
-        fireBossMatrix[0, 1] = 0;
-        fireBossMatrix[0, 2] = 0;
-        fireBossMatrix[0, 3] = 0;
-        fireBossMatrix[0, 4] = 0;
-        fireBossMatrix[0, 5] = 0;
-        fireBossMatrix[0, 6] = 0;
-        fireBossMatrix[0, 7] = 0;
+        hireBossMatrix[0, 0] = 0;
+        hireBossMatrix[0, 1] = 0;
+        hireBossMatrix[0, 2] = 0;
+        hireBossMatrix[0, 3] = 0;
+        hireBossMatrix[0, 4] = 0;
+        hireBossMatrix[0, 5] = 0;
+        hireBossMatrix[0, 6] = 0;
+        hireBossMatrix[0, 7] = 0;
         //Normal
-        fireBossMatrix[1, 0] = 0;
-        fireBossMatrix[1, 1] = 0;
-        fireBossMatrix[1, 2] = 0;
-        fireBossMatrix[1, 3] = 0;
-        fireBossMatrix[1, 4] = 0;
-        fireBossMatrix[1, 5] = 0;
-        fireBossMatrix[1, 6] = 0;
-        fireBossMatrix[1, 7] = 0;
+        hireBossMatrix[1, 0] = 0;
+        hireBossMatrix[1, 1] = 0;
+        hireBossMatrix[1, 2] = 0;
+        hireBossMatrix[1, 3] = 0;
+        hireBossMatrix[1, 4] = 0;
+        hireBossMatrix[1, 5] = 0;
+        hireBossMatrix[1, 6] = 0;
+        hireBossMatrix[1, 7] = 0;
         // Hard
-        fireBossMatrix[2, 0] = 10;
-        fireBossMatrix[2, 1] = 10;
-        fireBossMatrix[2, 2] = 10;
-        fireBossMatrix[2, 3] = 10;
-        fireBossMatrix[2, 4] = 10;
-        fireBossMatrix[2, 5] = 10;
-        fireBossMatrix[2, 6] = 10;
-        fireBossMatrix[2, 7] = 10;
+        hireBossMatrix[2, 0] = 10;
+        hireBossMatrix[2, 1] = 10;
+        hireBossMatrix[2, 2] = 10;
+        hireBossMatrix[2, 3] = 10;
+        hireBossMatrix[2, 4] = 10;
+        hireBossMatrix[2, 5] = 10;
+        hireBossMatrix[2, 6] = 10;
+        hireBossMatrix[2, 7] = 10;
         //Tải động
-        fireBossMatrix[3, 0] = 15;
-        fireBossMatrix[3, 1] = 15;
-        fireBossMatrix[3, 2] = 15;
-        fireBossMatrix[3, 3] = 15;
-        fireBossMatrix[3, 4] = 15;
-        fireBossMatrix[3, 5] = 15;
-        fireBossMatrix[3, 6] = 15;
-        fireBossMatrix[3, 7] = 15;
+        hireBossMatrix[3, 0] = 15;
+        hireBossMatrix[3, 1] = 15;
+        hireBossMatrix[3, 2] = 15;
+        hireBossMatrix[3, 3] = 15;
+        hireBossMatrix[3, 4] = 15;
+        hireBossMatrix[3, 5] = 15;
+        hireBossMatrix[3, 6] = 15;
+        hireBossMatrix[3, 7] = 15;
     }
     private void AfterAIHiredFinalBoss() {
         holders[0].SetPercent(16);
@@ -791,18 +791,18 @@ public class BaseManager : MonoBehaviour {
         holders[6].SetPercent(3);
     }
     private void AIUpgrade() {
-        if (times > 0) {
+        if (aiUpgradesLeft > 0) {
             bool success = false;
-            // Random classes are retried until one accepts the upgrade; times limits how many
-            // upgrades happen in total.
+            // Random classes are retried until one accepts the upgrade; aiUpgradesLeft limits how
+            // many upgrades happen in total.
             while (!success) {
                 int index = UnityEngine.Random.Range(0, this.soldierClasses.Length);
                 success = this.soldierClasses[index].AIUpgrade(3);
             }
-            times--;
+            aiUpgradesLeft--;
         }
     }
-    private int getUpgradeIncomCost(int lvl) {
+    private int getUpgradeIncomeCost(int lvl) {
         switch (lvl) {
             case 1:
             default:

@@ -67,7 +67,7 @@ public class Soldier : MonoBehaviour
     void Awake ()
     {
         if (!health) {
-            health = (Health) GetComponent <Health>();
+            health = GetComponent <Health>();
         }
 
         soldierSounds = GetComponent <SoldierSounds>();
@@ -80,11 +80,11 @@ public class Soldier : MonoBehaviour
     }
 
     /// <summary>
-    /// Difficulty multiplier for bot stats. In game mode 0 an unknown difficulty takes the default
+    /// Difficulty multiplier for bot stats. In Endless an unknown difficulty takes the default
     /// 0.82; in Generals the boss age picks the multiplier and the difficulty argument is ignored.
     /// </summary>
     float getPercentIndex (int difficulty) {
-        if (GameController.Instance.gameMode == 0) {
+        if (GameController.Instance.gameMode == GameMode.Endless) {
             switch (difficulty) {
             case 0:
             default:
@@ -140,7 +140,7 @@ public class Soldier : MonoBehaviour
         }
         SoldierIndexsManager indexManager = GameManager.Instance.GetBase (direction).GetClass(sildierClass);
         if (!health) {
-            health = (Health) GetComponent <Health>();
+            health = GetComponent <Health>();
         }
         // Health and training time get a flat 20% from their upgrades; for example, 50 health
         // upgraded gives 60, and a 10s training time upgraded gives 8s.
@@ -152,7 +152,7 @@ public class Soldier : MonoBehaviour
         // (int)22.5 = 22.
         minDamage = (int) (originMinDamage * (1 + getUpgradePercent (indexManager.damageLvl)));
         maxDamage = (int) (originMaxDamage * (1 + getUpgradePercent (indexManager.damageLvl)));
-        armor = (int) (originArmor * (1 + getUpgradePercent1 (indexManager.armorLvl)));
+        armor = (int) (originArmor * (1 + getArmorUpgradePercent (indexManager.armorLvl)));
         armorPenPercent = (int) (originArmorPenPercent * (1 + getUpgradePercent (indexManager.armorPenLvl)));
 
         //Change all layer to prevent friendly fire
@@ -369,8 +369,8 @@ public class Soldier : MonoBehaviour
         // Two rays at fixed heights, 0.1 for flyers and -1.5 for ground, reach up to 20 units
         // toward the enemy. The previous hit is kept when a ray misses, because fHealth and
         // gHealth are not cleared.
-        flyHit = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 20f, (int)enemyMask);
-        gHit = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 20f, (int)enemyMask);
+        flyHit = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 20f, enemyMask);
+        gHit = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 20f, enemyMask);
 
         if (flyHit.collider) {
             fHealth = flyHit.collider.attachedRigidbody.GetComponent<Health>();
@@ -391,8 +391,8 @@ public class Soldier : MonoBehaviour
             return ;
         }
         healthBarWorks();
-        flyHit = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 20f, (int)enemyMask);
-        gHit = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 20f, (int)enemyMask);
+        flyHit = Physics2D.Raycast(new Vector2(transform.position.x, 0.1f), Vector2.right * direction, 20f, enemyMask);
+        gHit = Physics2D.Raycast(new Vector2(transform.position.x, -1.5f), Vector2.right * direction, 20f, enemyMask);
 
         if (flyHit.collider) {
             fHealth = flyHit.collider.attachedRigidbody.GetComponent<Health>();
@@ -436,12 +436,12 @@ public class Soldier : MonoBehaviour
         }
         pickAnimation();
         // The sound is chosen from the Attack value that pickAnimation just set.
-        int frame = animator.GetInteger("Attack");
-        if (frame == 1) {
+        int attackAnim = animator.GetInteger("Attack");
+        if (attackAnim == 1) {
             soldierSounds.TanCong();
-        } else if (frame == 2) {
+        } else if (attackAnim == 2) {
             soldierSounds.TanCong1();
-        } else if (frame == 3) {
+        } else if (attackAnim == 3) {
             soldierSounds.TanCongXa();
         }
     }
@@ -516,7 +516,7 @@ public class Soldier : MonoBehaviour
 
         bloodEffect.transform.eulerAngles = new Vector3 (1, direction == 1 ? Random.Range(150, 190) : Random.Range(-10, 30), 1);
 
-        Destroy (bloodEffect.gameObject, 2f);
+        Destroy (bloodEffect, 2f);
     }
 
     public void PushBack (float amout) {
@@ -647,7 +647,7 @@ public class Soldier : MonoBehaviour
     /// <summary>
     /// Same table as getUpgradePercent, kept separate for armor.
     /// </summary>
-    float getUpgradePercent1 (int lvl) {
+    float getArmorUpgradePercent (int lvl) {
         switch (lvl) {
         case 1 :
             return 0.2f;

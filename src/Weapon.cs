@@ -37,7 +37,7 @@ public class Weapon : MonoBehaviour
     [Space]
     public ParticleSystem flare;
     float effectStartLifeTime;
-    int i;
+    int nextSpawnIndex;
     public LineRenderer laze;
     Soldier me;
     int magDir;
@@ -94,30 +94,29 @@ public class Weapon : MonoBehaviour
                 {
                     // Without fireAtTheSameTime each call fires one spawn in turn and wraps to the
                     // first after the last.
-                    if (i < spawns.Length)
+                    if (nextSpawnIndex < spawns.Length)
                     {
-                        var bulletSpawns = Instantiate(bullet, spawns[i].position, Quaternion.FromToRotation(new Vector2(1, 0), currentDirection));
-                        bulletSpawns.gameObject.layer = gameObject.layer;
-                        bulletSpawns.useGravity = useGravity;
-                        bulletSpawns.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
-                        i++;
+                        var newBullet = Instantiate(bullet, spawns[nextSpawnIndex].position, Quaternion.FromToRotation(Vector2.right, currentDirection));
+                        newBullet.gameObject.layer = gameObject.layer;
+                        newBullet.useGravity = useGravity;
+                        newBullet.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
+                        nextSpawnIndex++;
                     }
-                    if (i == spawns.Length)
+                    if (nextSpawnIndex == spawns.Length)
                     {
-                        i = 0;
+                        nextSpawnIndex = 0;
                     }
                 }
                 else
                 {
                     foreach (var s in spawns)
                     {
-                        var bulletSpawns = Instantiate(bullet, s.position, Quaternion.FromToRotation(new Vector2(1, 0), -s.right * magDir));
-                        bulletSpawns.gameObject.layer = gameObject.layer;
-                        bulletSpawns.useGravity = useGravity;
-                        bulletSpawns.gameObject.layer = gameObject.layer;
+                        var newBullet = Instantiate(bullet, s.position, Quaternion.FromToRotation(Vector2.right, -s.right * magDir));
+                        newBullet.gameObject.layer = gameObject.layer;
+                        newBullet.useGravity = useGravity;
                         // Each bullet flies along its spawn's -right axis.
                         currentDirection = -s.right;
-                        bulletSpawns.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
+                        newBullet.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
                     }
                 }
             }
@@ -127,7 +126,7 @@ public class Weapon : MonoBehaviour
                 {
                     currentDirection = Vector2.right* magDir;
                 }
-                var obj = Instantiate(bullet, transform.position, Quaternion.FromToRotation(new Vector2(1, 0), currentDirection));
+                var obj = Instantiate(bullet, transform.position, Quaternion.FromToRotation(Vector2.right, currentDirection));
                 obj.gameObject.layer = gameObject.layer;
                 obj.useGravity = useGravity;
                 obj.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
@@ -178,17 +177,17 @@ public class Weapon : MonoBehaviour
         {
             if (!fireAtTheSameTime)
             {
-                if (i < spawns.Length)
+                if (nextSpawnIndex < spawns.Length)
                 {
-                    var bulletSpawns = Instantiate(bullet, spawns[i].position, Quaternion.FromToRotation(new Vector2(1, 0), currentDirection));
-                    bulletSpawns.gameObject.layer = gameObject.layer;
-                    bulletSpawns.useGravity = useGravity;
-                    bulletSpawns.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
-                    i++;
+                    var newBullet = Instantiate(bullet, spawns[nextSpawnIndex].position, Quaternion.FromToRotation(Vector2.right, currentDirection));
+                    newBullet.gameObject.layer = gameObject.layer;
+                    newBullet.useGravity = useGravity;
+                    newBullet.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
+                    nextSpawnIndex++;
                 }
-                if (i == spawns.Length)
+                if (nextSpawnIndex == spawns.Length)
                 {
-                    i = 0;
+                    nextSpawnIndex = 0;
                 }
             }
             else
@@ -197,28 +196,27 @@ public class Weapon : MonoBehaviour
                 spawns[0].parent.rotation = Quaternion.FromToRotation(Vector2.right, currentDirection);
                 foreach (var s in spawns)
                 {
-                    var bulletSpawns = Instantiate(bullet, s.position, Quaternion.FromToRotation(new Vector2(1, 0), -s.right * magDir));
-                    bulletSpawns.gameObject.layer = gameObject.layer;
-                    bulletSpawns.useGravity = useGravity;
-                    bulletSpawns.gameObject.layer = gameObject.layer;
-                    float f = 0;
+                    var newBullet = Instantiate(bullet, s.position, Quaternion.FromToRotation(Vector2.right, -s.right * magDir));
+                    newBullet.gameObject.layer = gameObject.layer;
+                    newBullet.useGravity = useGravity;
+                    float bulletForce = 0;
                     if (soldier)
                     {
                         if(soldier.sildierClass == SoldierClass.fly)
                         {
                             // Volleys at fliers use 65% force.
-                            f = 0.65f * force;
+                            bulletForce = 0.65f * force;
                         }
                         else
                         {
-                            f = force;
+                            bulletForce = force;
                         }
                     }
                     else
                     {
-                        f = force;
+                        bulletForce = force;
                     }
-                    bulletSpawns.setData(finalDamage, aP, -s.right, f , GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
+                    newBullet.setData(finalDamage, aP, -s.right, bulletForce , GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
                 }
             }
         }
@@ -228,7 +226,7 @@ public class Weapon : MonoBehaviour
             {
                 currentDirection = Vector2.right * magDir;
             }
-            var obj = Instantiate(bullet, transform.position, Quaternion.FromToRotation(new Vector2(1, 0), currentDirection));
+            var obj = Instantiate(bullet, transform.position, Quaternion.FromToRotation(Vector2.right, currentDirection));
             obj.gameObject.layer = gameObject.layer;
             obj.useGravity = useGravity;
             obj.setData(finalDamage, aP, currentDirection, force, GameManager.Instance.GetEnemyLayer(gameObject.layer), pushBack);
@@ -284,17 +282,17 @@ public class Weapon : MonoBehaviour
             if (currentTarget != target)
             {
                 currentTarget = target;
-                if(Laz3!=null)
-                StopCoroutine(Laz3);
-                Laz3 = laz3(currentTarget);
-                StartCoroutine(Laz3);
+                if(laserRoutine!=null)
+                StopCoroutine(laserRoutine);
+                laserRoutine = laserBeam(currentTarget);
+                StartCoroutine(laserRoutine);
             }
             else
             {
                 if (!laze.enabled)
                 {
-                    Laz3 = laz3(currentTarget);
-                    StartCoroutine(Laz3);
+                    laserRoutine = laserBeam(currentTarget);
+                    StartCoroutine(laserRoutine);
                 }
             }
         }
@@ -323,13 +321,13 @@ public class Weapon : MonoBehaviour
                     if (effect)
                         effect.startLifetime = effectStartLifeTime * 0.811f;
                 }
-                currentDirection =(Vector2)(target.transform.position - new Vector3(0.2f, 0, 0) * magDir - transform.position).normalized;
+                currentDirection =(target.transform.position - new Vector3(0.2f, 0, 0) * magDir - transform.position).normalized;
             }
             else
             {
                 if (me.sildierClass == SoldierClass.fly)
                 {
-                    currentDirection = (Vector2)(target.transform.position - transform.position).normalized;
+                    currentDirection = (target.transform.position - transform.position).normalized;
                     if (effect)
                         effect.startLifetime = effectStartLifeTime ;
                 }
@@ -343,7 +341,7 @@ public class Weapon : MonoBehaviour
         {
             currentDirection = Vector2.right * magDir;
         }
-        List<Health> soldiers = new List<Health>();
+        List<Health> damaged = new List<Health>();
         float newRange = range;
         if (front&&me.sildierClass!=SoldierClass.fly)
         {
@@ -352,15 +350,15 @@ public class Weapon : MonoBehaviour
         }
         Debug.Log(newRange + "  "+ currentDirection);
         // Flying attackers tilt the box -45 degrees to slant down.
-        var cols = Physics2D.BoxCastAll(transform.parent.position, new Vector2(0.1f, 1),me.sildierClass == SoldierClass.fly? -45 : 0, currentDirection, newRange,(int)mask);
+        var cols = Physics2D.BoxCastAll(transform.parent.position, new Vector2(0.1f, 1),me.sildierClass == SoldierClass.fly? -45 : 0, currentDirection, newRange,mask);
         if (cols.Length > 0)
         {
             foreach(var col in cols)
             {
                 var health = col.collider.attachedRigidbody.GetComponent<Health>();
-                if (health&&!soldiers.Contains(health))
+                if (health&&!damaged.Contains(health))
                 {
-                    soldiers.Add(health);
+                    damaged.Add(health);
                     if (health.soldier)
                     {
                         health.soldier.TakeDamage(finalDamage);
@@ -371,7 +369,7 @@ public class Weapon : MonoBehaviour
                     }
                 }
             }
-            soldiers.Clear();
+            damaged.Clear();
         }
         if (effect)
         {
@@ -385,14 +383,14 @@ public class Weapon : MonoBehaviour
     /// </summary>
     IEnumerator poisoning(Health target)
     {
-        var s = target.soldier;
+        var soldier = target.soldier;
         int poisonLeft = 3;
         if (target)
         {
             while (poisonLeft > 0)
             {
                 yield return new WaitForSeconds(0.5f);
-                if (s)
+                if (soldier)
                 {
                     target.soldier.TakeDamage((int)(0.25f*finalDamage));
                 }
@@ -438,8 +436,8 @@ public class Weapon : MonoBehaviour
             return;
         }
         // Hazard is placed under the target's first child, at a fixed height of -1.9.
-        var go = Instantiate(bullet, new Vector2(target.transform.GetChild(0).position.x, -1.9f), Quaternion.identity);
-        ParticleSystem part = go.GetComponent<ParticleSystem>();
+        var hazard = Instantiate(bullet, new Vector2(target.transform.GetChild(0).position.x, -1.9f), Quaternion.identity);
+        ParticleSystem part = hazard.GetComponent<ParticleSystem>();
         var shapes = part.shape;
         var emission = part.emission;
         if (target.soldier)
@@ -454,8 +452,8 @@ public class Weapon : MonoBehaviour
             shapes.radius = 0.25f;
             emission.rateOverTime = 20;
         }
-        go.gameObject.layer = gameObject.layer;
-        go.setData(finalDamage, aP, GameManager.Instance.GetEnemyLayer(gameObject.layer));
+        hazard.gameObject.layer = gameObject.layer;
+        hazard.setData(finalDamage, aP, GameManager.Instance.GetEnemyLayer(gameObject.layer));
     }
 
     public void DiveAttack(GameObject go,Health target)
@@ -535,22 +533,22 @@ public class Weapon : MonoBehaviour
             foreach (Transform t in effect.transform)
                 t.GetComponent<ParticleSystem>().loop = false;
         }
-        if (Laz3 != null)
+        if (laserRoutine != null)
         {
-            StopCoroutine(Laz3);
+            StopCoroutine(laserRoutine);
             laze.enabled = false;
         }
         if (Poison != null)
             StopCoroutine(Poison);
     }
 
-    IEnumerator Laz3;
-    IEnumerator laz3(Health target)
+    IEnumerator laserRoutine;
+    IEnumerator laserBeam(Health target)
     {
         if (me.health.health <= 0)
         {
             // A beam started after death stops here and never turns on.
-            StopCoroutine(Laz3);
+            StopCoroutine(laserRoutine);
             yield return null;
         }
         if (effect)
