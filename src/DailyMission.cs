@@ -250,70 +250,70 @@ public class DailyMission : MonoBehaviour {
 	/// instead.
 	/// </summary>
 	public string getTheSentence () {
-		string temp = String.Empty;
+		string sentence = String.Empty;
 		if (today == day) {
 			StartCoroutine (closeMission());
 			return "today's mission completed.";
 		}
 		if (state == ActionState.buildAtLeast) {
-			temp += "Build at least ";
+			sentence += "Build at least ";
 		}
 		else if (state == ActionState.killAtLeast) {
-			temp += "Kill at least ";
+			sentence += "Kill at least ";
 		}
 		else if (state == ActionState.spendingAtLeast) {
-			temp += "Spending at least ";
+			sentence += "Spending at least ";
 		}
 		else if (state == ActionState.useAtLeast) {
-			temp += "Use at least ";
+			sentence += "Use at least ";
 		}
-		temp += amout;
+		sentence += amout;
 
 		if (target == Target.enemy) {
 			if (amout > 1) {
-				temp += " enemies ";
+				sentence += " enemies ";
 			}
 			else {
-				temp += " enemy ";
+				sentence += " enemy ";
 			}
 		}
 		else if (target == Target.gold) {
-			temp += " gold ";
+			sentence += " gold ";
 		}
 		else if (target == Target.layersOfTurret) {
 			if (amout > 1) {
-				temp += " layers of turret ";
+				sentence += " layers of turret ";
 			}
 			else {
-				temp += " layer of turret ";
+				sentence += " layer of turret ";
 			}
 		}
 		else if (target == Target.ruby) {
 			if (amout > 1) {
-				temp += " diamonds ";
+				sentence += " diamonds ";
 			}
 			else {
-				temp += " diamond ";
+				sentence += " diamond ";
 			}
 		}
 		else if (target == Target.spell) {
 			if (amout > 1) {
-				temp += " spells ";
+				sentence += " spells ";
 			}
 			else {
-				temp += " spell ";
+				sentence += " spell ";
 			}
 		}
 
 		if (time == TimeState.atThe) {
-			temp += "at the ";
+			sentence += "at the ";
 		}
 		else if (time == TimeState.before) {
-			temp += "before you reach ";
+			sentence += "before you reach ";
 		}
 		// age is zero-based. For example, age 2 displays as "3rd age".
-		temp += (age + 1) + getOrder (age) + " age";
-		return temp;
+		sentence += (age + 1) + getOrder (age) + " age";
+		return sentence;
 	}
 
 	public string GetProgression () {
@@ -351,7 +351,7 @@ public class DailyMission : MonoBehaviour {
 		CheckMission (false);
 	}
 
-	void CheckMission (bool doing) {
+	void CheckMission (bool showReward) {
 		PlayerPrefs.SetInt ("MissionCurrent", current);
 		GameController.Instance.progressText.text = GetProgression ();
 		// On success it stores progression 0 and today's day number. Later loads the same day
@@ -360,7 +360,7 @@ public class DailyMission : MonoBehaviour {
 			Debug.Log("today's mission succeed");
 			PlayerPrefs.SetInt ("MissonProgression", 0);
 			PlayerPrefs.SetInt ("MissionToday", (int) today);
-			if (doing) {
+			if (showReward) {
 				StartCoroutine (earnRuby (tm.progressionText.transform, GameManager.Instance.bases[0].info.diamondText.transform.parent));
 			}
 		}
@@ -378,8 +378,8 @@ public class DailyMission : MonoBehaviour {
 		case ActionState.useAtLeast:
 			return UnityEngine.Random.Range (1, 5);
 		case ActionState.spendingAtLeast:
-			int temp = UnityEngine.Random.Range (0, 2);
-			return UnityEngine.Random.Range (2, 6) * ((temp == 1) ? 1000 : 1);
+			int inThousands = UnityEngine.Random.Range (0, 2);
+			return UnityEngine.Random.Range (2, 6) * ((inThousands == 1) ? 1000 : 1);
 		default:
 			return 1;
 		}
@@ -407,8 +407,8 @@ public class DailyMission : MonoBehaviour {
 		}
 	}
 
-	int getAge (TimeState state) {
-		if (state.Equals(TimeState.before)) {
+	int getAge (TimeState timeState) {
+		if (timeState.Equals(TimeState.before)) {
 			// "before" starts at 1 because no age is lower than 0, so a goal of age 0 could never
 			// be met.
 			return UnityEngine.Random.Range (1, 7);
@@ -457,16 +457,16 @@ public class DailyMission : MonoBehaviour {
 	/// counter.
 	/// </summary>
 	IEnumerator earnRuby (Transform from, Transform to) {
-		GameObject ri = (GameObject) Instantiate (rubyIcon, from.transform.position, Quaternion.identity);
+		GameObject icon = Instantiate (rubyIcon, from.position, Quaternion.identity);
 		yield return new WaitForSecondsRealtime (0.5f);
-		iTween.ScaleTo (ri, iTween.Hash ("scale", new Vector3 (1.2f, 1.2f, 1), "time", 1.0f, "easeType", iTween.EaseType.easeOutCirc, "ignoretimescale", true));
+		iTween.ScaleTo (icon, iTween.Hash ("scale", new Vector3 (1.2f, 1.2f, 1), "time", 1.0f, "easeType", iTween.EaseType.easeOutCirc, "ignoretimescale", true));
 		yield return new WaitForSecondsRealtime (1.0f);
-		iTween.MoveTo (ri, iTween.Hash ("position", to.position, "time", 1.25f, "easeType", iTween.EaseType.spring, "ignoretimescale", true));
+		iTween.MoveTo (icon, iTween.Hash ("position", to.position, "time", 1.25f, "easeType", iTween.EaseType.spring, "ignoretimescale", true));
 		yield return new WaitForSecondsRealtime (1.25f);
-		iTween.ScaleTo (ri, iTween.Hash ("scale", Vector3.one * 0.956f, "time", 0.5f, "easeType", iTween.EaseType.easeOutCirc, "ignoretimescale", true));
+		iTween.ScaleTo (icon, iTween.Hash ("scale", Vector3.one * 0.956f, "time", 0.5f, "easeType", iTween.EaseType.easeOutCirc, "ignoretimescale", true));
 		yield return new WaitForSecondsRealtime (0.5f);
 		GameController.Instance.addDiamond (rewardAmout);
-		Destroy (ri);
+		Destroy (icon);
 		StartCoroutine (closeMission());
 	}
 }

@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
         Application.targetFrameRate = 60;
         Instance = this;
         // Forces a fixed camera aspect whatever the screen shape is.
-        Camera.main.GetComponent<Camera>().aspect = 1.7791667f;
+        Camera.main.aspect = 1.7791667f;
         GameController.Instance.progressText = tm.progressionText;
         GameController.Instance.tm = tm;
         GameController.Instance.diamondText = bases[0].info.diamondText;
@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
             timeStop();
         }
         SoundManager.Instance.ReduceVolume(true);
-        endGamePanel.setdata(playerWin ? true : false);
+        endGamePanel.setdata(playerWin);
         uiunlockbtn.transform.parent.gameObject.SetActive(false);
         if (CurrentUI.Instance.currentUI)
         {
@@ -386,10 +386,10 @@ public class GameManager : MonoBehaviour
         // The fade-out starts from whatever alpha the fade-in reached.
         iTween.ValueTo(warningImg.gameObject, iTween.Hash("from", warningImg.color.a, "to", 0f, "time", 0.2f, "easetype", iTween.EaseType.linear, "onupdate", "fade", "onupdatetarget", gameObject, "ignoretimescale", true));
     }
-    void fade(float a)
+    void fade(float alpha)
     {
         // Colour is always pure red. Only alpha is animated.
-        warningImg.color = new Color(1f, 0f, 0f, a);
+        warningImg.color = new Color(1f, 0f, 0f, alpha);
     }
     /// <summary>
     /// Level 1 adds 20%, 2 adds 50%, 3 adds 100%. Any other level adds nothing.

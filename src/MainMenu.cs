@@ -43,47 +43,46 @@ public class MainMenu : MonoBehaviour {
 	/// Start positions captured in Awake; the open coroutines reset to these before each tween so
 	/// interrupted animations don't drift.
 	/// </summary>
-	Vector3 o1;
-	Vector3 o2;
-	Vector3 oe;
-	Vector3 on;
-	Vector3 oh;
-	Vector3 oi;
-	Vector3 oc;
-	Vector3 og;
-	Vector3 ogs;
+	Vector3 logoStart;
+	Vector3 playStart;
+	Vector3 easyStart;
+	Vector3 normalStart;
+	Vector3 hardStart;
+	Vector3 insaneStart;
+	Vector3 classicStart;
+	Vector3 generalStart;
+	Vector3 generalsStart;
 	Vector3 gi;
-	Vector3 ogg;
+	Vector3 googleBtnsStart;
 
 	void Awake() {
 		Instance = this;
-		o1 = logo.transform.position;
-		o2 = playbtn.transform.position;
+		logoStart = logo.transform.position;
+		playStart = playbtn.transform.position;
 
-		oe = easy.transform.position;
-		on = normal.transform.position;
-		oh = hard.transform.position;
-		oi = insane.transform.position;
-		oc = classic.transform.position;
-		og = general.transform.position;
-		ogs = generals.transform.position;
-		ogg = googlebtns.transform.position;
+		easyStart = easy.transform.position;
+		normalStart = normal.transform.position;
+		hardStart = hard.transform.position;
+		insaneStart = insane.transform.position;
+		classicStart = classic.transform.position;
+		generalStart = general.transform.position;
+		generalsStart = generals.transform.position;
+		googleBtnsStart = googlebtns.transform.position;
 
 		// Once the "Tutorials" pref is 1, classic and general swap sibling order, which changes
 		// which draws on top.
-		int t = PlayerPrefs.GetInt("Tutorials");
-		if (t == 1) {
-			int index1 = classic.transform.GetSiblingIndex();
-			int index2 = general.transform.GetSiblingIndex();
+		if (PlayerPrefs.GetInt("Tutorials") == 1) {
+			int classicIndex = classic.transform.GetSiblingIndex();
+			int generalIndex = general.transform.GetSiblingIndex();
 
-			classic.transform.SetSiblingIndex(index2);
-			general.transform.SetSiblingIndex(index1);
+			classic.transform.SetSiblingIndex(generalIndex);
+			general.transform.SetSiblingIndex(classicIndex);
 		}
 	}
 	// Use this for initialization
 	void Start() {
 		Application.targetFrameRate = 60;
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 
 		// Fixes the height at 720 and scales the width by aspect, e.g. 1920x1080 gives 1280x720.
 		Screen.SetResolution(Mathf.RoundToInt(720 * ratio), 720, true);
@@ -154,8 +153,8 @@ public class MainMenu : MonoBehaviour {
 		if (tm.enabled) {
 			iTween.ScaleTo(tm.gameObject, new Vector3(1, 0, 1), 0.5f);
 		}
-		logo.transform.position = o1;
-		playbtn.transform.position = o2;
+		logo.transform.position = logoStart;
+		playbtn.transform.position = playStart;
 		logo.transform.localScale = new Vector3(0.7f, 0.7f, 1);
 		playbtn.transform.localScale = new Vector3(1, 1, 1);
 
@@ -173,7 +172,7 @@ public class MainMenu : MonoBehaviour {
 		// Slides the play button to y = -1.2; close0 moves it only to -1 before hiding.
 		iTween.MoveTo(playbtn, iTween.Hash("position", new Vector3(playbtn.transform.position.x, -1.2f, 0), "time", 0.2f, "easeType", iTween.EaseType.easeOutExpo));
 
-		googlebtns.transform.position = ogg;
+		googlebtns.transform.position = googleBtnsStart;
 		googlebtns.SetActive(true);
 		// MoveFrom starts 1.5 units below the stored position and eases back up to it.
 		iTween.MoveFrom(googlebtns, iTween.Hash("position", googlebtns.transform.position - new Vector3(0, 1.5f), "time", 0.2f, "easeType", iTween.EaseType.easeOutBack));
@@ -226,8 +225,8 @@ public class MainMenu : MonoBehaviour {
             }
         }
 
-        classic.transform.position = oc;
-		general.transform.position = og;
+        classic.transform.position = classicStart;
+		general.transform.position = generalStart;
 		classic.SetActive(true);
 		iTween.MoveFrom(classic, iTween.Hash("position", new Vector3(-8, classic.transform.position.y, 0), "time", 0.3f, "easeType", iTween.EaseType.easeOutBack));
 		general.SetActive(true);
@@ -278,10 +277,10 @@ public class MainMenu : MonoBehaviour {
 			}
 		}
 
-		easy.transform.position = oe;
-		normal.transform.position = on;
-		hard.transform.position = oh;
-		insane.transform.position = oi;
+		easy.transform.position = easyStart;
+		normal.transform.position = normalStart;
+		hard.transform.position = hardStart;
+		insane.transform.position = insaneStart;
 		back2.SetActive(true);
 		normal.SetActive(true);
 		// Buttons enter one after another 0.1 s apart, alternating left and right from x = ±8.
@@ -340,7 +339,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		back3.SetActive(true);
-		generals.transform.position = ogs;
+		generals.transform.position = generalsStart;
 		generals.SetActive(true);
 		generalScript.SetActive(true);
 		iTween.MoveFrom(generals, iTween.Hash("position", new Vector3(generals.transform.position.x, 7f, 0), "time", 0.3f, "easeType", iTween.EaseType.easeOutBack));

@@ -11,7 +11,7 @@ public class PELSAREXGlobal : MonoBehaviour
     public GameObject iconlogoqagame;
     List<jdiad> limyad = new List<jdiad>();
     int idad;
-    int numbercountmyad;
+    int indexmyad;
     float timeshowingmyad;
     bool isreadymyad;
     bool isshowingmyad;
@@ -40,7 +40,7 @@ public class PELSAREXGlobal : MonoBehaviour
         else
         {
             mInstance = this;
-            numbercountmyad = 0;
+            indexmyad = 0;
             timeshowingmyad = -1;
             isreadymyad = false;
             isshowingmyad = false;
@@ -125,20 +125,20 @@ public class PELSAREXGlobal : MonoBehaviour
         {
             limyad.Clear();
             isreadymyad = false;
-            JSONNode xml = JSON.Parse(www.text);
-            idad = int.Parse(xml["idad"].Value);
-            for (int i = 0; i < xml["jdiad"].Count; i++)
-                limyad.Add(new jdiad(xml["jdiad"][i]["linkimage"].Value, xml["jdiad"][i]["linkdownload"].Value, xml["jdiad"][i]["namegame"].Value, xml["jdiad"][i]["promotext"].Value));
-			GlobalVariable.banneradmob = xml ["admob"] ["banner"].Value;
-			GlobalVariable.interadmob = xml ["admob"] ["interads"].Value;
-			GlobalVariable.mediationinteradmob = xml ["admob"] ["intermediation"].Value;
-			GlobalVariable.mediationrewardedvideoadmob = xml ["admob"] ["rewardedmediation"].Value;
-			GlobalVariable.mediationadmob = (xml ["admob"] ["mediation"].Value).Equals ("true");
-			GlobalVariable.unityadsrewardvideo = xml ["unityads"] ["rewardvideo"].Value;
-            GlobalVariable.timerad = long.Parse(xml["timer"].Value);
+            JSONNode json = JSON.Parse(www.text);
+            idad = int.Parse(json["idad"].Value);
+            for (int i = 0; i < json["jdiad"].Count; i++)
+                limyad.Add(new jdiad(json["jdiad"][i]["linkimage"].Value, json["jdiad"][i]["linkdownload"].Value, json["jdiad"][i]["namegame"].Value, json["jdiad"][i]["promotext"].Value));
+			GlobalVariable.banneradmob = json ["admob"] ["banner"].Value;
+			GlobalVariable.interadmob = json ["admob"] ["interads"].Value;
+			GlobalVariable.mediationinteradmob = json ["admob"] ["intermediation"].Value;
+			GlobalVariable.mediationrewardedvideoadmob = json ["admob"] ["rewardedmediation"].Value;
+			GlobalVariable.mediationadmob = (json ["admob"] ["mediation"].Value).Equals ("true");
+			GlobalVariable.unityadsrewardvideo = json ["unityads"] ["rewardvideo"].Value;
+            GlobalVariable.timerad = long.Parse(json["timer"].Value);
             if (limyad.Count > 0)
             {
-                numbercountmyad = 0;
+                indexmyad = 0;
                 callsetupmyad();
             }
         }
@@ -151,7 +151,7 @@ public class PELSAREXGlobal : MonoBehaviour
 
     public void calldownlinkgamemyad()
     {
-        Application.OpenURL(limyad[numbercountmyad].linkdownload);
+        Application.OpenURL(limyad[indexmyad].linkdownload);
         isshowingmyad = false;
         iconlogoqagame.GetComponent<Animator>().Play("iconlogoqagameide");
         timeshowingmyad = Time.unscaledTime;
@@ -185,23 +185,23 @@ public class PELSAREXGlobal : MonoBehaviour
         if (limyad.Count > 0)
         {
             Debug.Log("callsetupmyad");
-            int idad = UnityEngine.Random.Range(0, limyad.Count);
-            while (numbercountmyad == idad && limyad.Count > 1)
-                idad = UnityEngine.Random.Range(0, limyad.Count);
-            numbercountmyad = idad;
-            StartCoroutine(GetTextureLogoMyAd(limyad[numbercountmyad].linkimage, iconlogoqagame.GetComponent<UI2DSprite>()));
+            int randomIndex = UnityEngine.Random.Range(0, limyad.Count);
+            while (indexmyad == randomIndex && limyad.Count > 1)
+                randomIndex = UnityEngine.Random.Range(0, limyad.Count);
+            indexmyad = randomIndex;
+            StartCoroutine(GetTextureLogoMyAd(limyad[indexmyad].linkimage, iconlogoqagame.GetComponent<UI2DSprite>()));
         }
     }
     public void callrefreshmyad()
     {
         if (limyad.Count > 0)
         {
-            int idad = UnityEngine.Random.Range(0, limyad.Count);
-            while (numbercountmyad == idad && limyad.Count > 1)
-                idad = UnityEngine.Random.Range(0, limyad.Count);
-            numbercountmyad = idad;
-            if (limyad[numbercountmyad].spmyad == null)
-                StartCoroutine(RefreshTextureLogoMyAd(limyad[numbercountmyad].linkimage, iconlogoqagame.GetComponent<UI2DSprite>()));
+            int randomIndex = UnityEngine.Random.Range(0, limyad.Count);
+            while (indexmyad == randomIndex && limyad.Count > 1)
+                randomIndex = UnityEngine.Random.Range(0, limyad.Count);
+            indexmyad = randomIndex;
+            if (limyad[indexmyad].spmyad == null)
+                StartCoroutine(RefreshTextureLogoMyAd(limyad[indexmyad].linkimage, iconlogoqagame.GetComponent<UI2DSprite>()));
             else
                 StartCoroutine(RefreshMyAd());
         }
@@ -211,10 +211,10 @@ public class PELSAREXGlobal : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
         isshowingmyad = true;
         timeshowingmyad = Time.unscaledTime;
-        iconlogoqagame.GetComponent<UI2DSprite>().sprite2D = limyad[numbercountmyad].spmyad;
-        iconlogoqagame.GetComponent<UIButton>().normalSprite2D = limyad[numbercountmyad].spmyad;
-        iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[numbercountmyad].namegame;
-        iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[numbercountmyad].promotext;
+        iconlogoqagame.GetComponent<UI2DSprite>().sprite2D = limyad[indexmyad].spmyad;
+        iconlogoqagame.GetComponent<UIButton>().normalSprite2D = limyad[indexmyad].spmyad;
+        iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[indexmyad].namegame;
+        iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[indexmyad].promotext;
 		if (!iscallhidemyad) {
 			iconlogoqagame.GetComponent<Animator>().Play("iconlogogamebottomcenter");
 		} else {
@@ -223,21 +223,21 @@ public class PELSAREXGlobal : MonoBehaviour
     }
     IEnumerator GetTextureLogoMyAd(string linkurl, UI2DSprite iconlogogamemyad)
     {
-        WWW url = new WWW(linkurl);
-        yield return url;
-        Texture2D textFbOther = new Texture2D(230, 70, TextureFormat.RGB24, false);
-        url.LoadImageIntoTexture(textFbOther);
-        if (textFbOther != null)
+        WWW www = new WWW(linkurl);
+        yield return www;
+        Texture2D logoTexture = new Texture2D(230, 70, TextureFormat.RGB24, false);
+        www.LoadImageIntoTexture(logoTexture);
+        if (logoTexture != null)
         {
-            if (url.error == null || url.error.Equals(string.Empty))
+            if (www.error == null || www.error.Equals(string.Empty))
             {
-                Sprite sp = Sprite.Create(textFbOther, iconlogogamemyad.sprite2D.rect, new Vector2(0.5f, 0.5f));
+                Sprite sp = Sprite.Create(logoTexture, iconlogogamemyad.sprite2D.rect, new Vector2(0.5f, 0.5f));
 
-                limyad[numbercountmyad].spmyad = sp;
+                limyad[indexmyad].spmyad = sp;
                 iconlogogamemyad.sprite2D = sp;
                 iconlogoqagame.GetComponent<UIButton>().normalSprite2D = sp;
-                iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[numbercountmyad].namegame;
-                iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[numbercountmyad].promotext;
+                iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[indexmyad].namegame;
+                iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[indexmyad].promotext;
                 isreadymyad = true;
             }
         }
@@ -245,22 +245,22 @@ public class PELSAREXGlobal : MonoBehaviour
 
     IEnumerator RefreshTextureLogoMyAd(string linkurl, UI2DSprite iconlogogamemyad)
     {
-        WWW url = new WWW(linkurl);
-        yield return url;
-        Texture2D textFbOther = new Texture2D(230, 70, TextureFormat.RGB24, false);
-        url.LoadImageIntoTexture(textFbOther);
-        if (textFbOther != null)
+        WWW www = new WWW(linkurl);
+        yield return www;
+        Texture2D logoTexture = new Texture2D(230, 70, TextureFormat.RGB24, false);
+        www.LoadImageIntoTexture(logoTexture);
+        if (logoTexture != null)
         {
-            if (url.error == null || url.error.Equals(string.Empty))
+            if (www.error == null || www.error.Equals(string.Empty))
             {
                 isshowingmyad = true;
                 timeshowingmyad = Time.unscaledTime;
-                Sprite sp = Sprite.Create(textFbOther, iconlogogamemyad.sprite2D.rect, new Vector2(0.5f, 0.5f));
-                limyad[numbercountmyad].spmyad = sp;
+                Sprite sp = Sprite.Create(logoTexture, iconlogogamemyad.sprite2D.rect, new Vector2(0.5f, 0.5f));
+                limyad[indexmyad].spmyad = sp;
                 iconlogogamemyad.sprite2D = sp;
                 iconlogoqagame.GetComponent<UIButton>().normalSprite2D = sp;
-                iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[numbercountmyad].namegame;
-                iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[numbercountmyad].promotext;
+                iconlogoqagame.transform.GetChild(0).GetComponent<UILabel>().text = limyad[indexmyad].namegame;
+                iconlogoqagame.transform.GetChild(1).GetComponent<UILabel>().text = limyad[indexmyad].promotext;
 				if (!iscallhidemyad) {
 					iconlogoqagame.GetComponent<Animator>().Play("iconlogogamebottomcenter");
 				} else {

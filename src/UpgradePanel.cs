@@ -43,7 +43,7 @@ public class UpgradePanel : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        doit();
+        redraw();
     }
 
     /// <summary>
@@ -54,13 +54,12 @@ public class UpgradePanel : MonoBehaviour
     {
         if (truongphai1 == Truongphai.d)
         {
-            bool b = sim.UpgradeDamage();
-            if (b)
+            if (sim.UpgradeDamage())
             {
                 // Soldiers already hired keep their old stats until reset here, so this must run
                 // before the panel redraws.
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -69,11 +68,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai1 == Truongphai.a)
         {
-            bool b = sim.UpgradeArmor();
-            if (b)
+            if (sim.UpgradeArmor())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -82,11 +80,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai1 == Truongphai.r)
         {
-            bool b = sim.UpgradeRange();
-            if (b)
+            if (sim.UpgradeRange())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -95,11 +92,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai1 == Truongphai.ap)
         {
-            bool b = sim.UpgradeArmorPen();
-            if (b)
+            if (sim.UpgradeArmorPen())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -115,11 +111,10 @@ public class UpgradePanel : MonoBehaviour
     {
         if (truongphai2 == Truongphai.d)
         {
-            bool b = sim.UpgradeDamage();
-            if (b)
+            if (sim.UpgradeDamage())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -128,11 +123,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai2 == Truongphai.a)
         {
-            bool b = sim.UpgradeArmor();
-            if (b)
+            if (sim.UpgradeArmor())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -141,11 +135,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai2 == Truongphai.r)
         {
-            bool b = sim.UpgradeRange();
-            if (b)
+            if (sim.UpgradeRange())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -154,11 +147,10 @@ public class UpgradePanel : MonoBehaviour
         }
         else if (truongphai2 == Truongphai.ap)
         {
-            bool b = sim.UpgradeArmorPen();
-            if (b)
+            if (sim.UpgradeArmorPen())
             {
                 refreshHiredSoldier();
-                doit();
+                redraw();
             }
             else
             {
@@ -171,18 +163,18 @@ public class UpgradePanel : MonoBehaviour
     /// Redraws both slots from sim. Levels run 0 to 3, and the bar fills in thirds, e.g. level 2
     /// gives 0.667.
     /// </summary>
-    void doit()
+    void redraw()
     {
         if (truongphai1 == Truongphai.d)
         {
             smallFill1.fillAmount = (float)sim.damageLvl / 3;
             fill1.fillAmount = (float)sim.damageLvl / 3;
             // Damage and range use the 0/20/50/100 percent table.
-            currentText.text = "current +" + getpercent(sim.damageLvl) + "%";
+            currentText.text = "current +" + getDamageRangePercent(sim.damageLvl) + "%";
             if (sim.damageLvl < 3)
             {
                 // The "next" label is left empty at level 3, the top level.
-                nextText.text = "next +" + getpercent(sim.damageLvl + 1) + "%";
+                nextText.text = "next +" + getDamageRangePercent(sim.damageLvl + 1) + "%";
             }
             else
             {
@@ -203,10 +195,10 @@ public class UpgradePanel : MonoBehaviour
             smallFill1.fillAmount = (float)sim.armorLvl / 3;
             fill1.fillAmount = (float)sim.armorLvl / 3;
             // Armor and armor piercing use the 0/10/30/50 percent table.
-            currentText.text = "current +" + getpercent2(sim.armorLvl) + "%";
+            currentText.text = "current +" + getArmorPercent(sim.armorLvl) + "%";
             if (sim.armorLvl < 3)
             {
-                nextText.text = "next +" + getpercent2(sim.armorLvl + 1) + "%";
+                nextText.text = "next +" + getArmorPercent(sim.armorLvl + 1) + "%";
             }
             else
             {
@@ -222,10 +214,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill1.fillAmount = (float)sim.rangeLvl / 3;
             fill1.fillAmount = (float)sim.rangeLvl / 3;
-            currentText.text = "current +" + getpercent(sim.rangeLvl) + "%";
+            currentText.text = "current +" + getDamageRangePercent(sim.rangeLvl) + "%";
             if (sim.rangeLvl < 3)
             {
-                nextText.text = "next +" + getpercent(sim.rangeLvl + 1) + "%";
+                nextText.text = "next +" + getDamageRangePercent(sim.rangeLvl + 1) + "%";
             }
             else
             {
@@ -241,10 +233,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill1.fillAmount = (float)sim.armorPenLvl / 3;
             fill1.fillAmount = (float)sim.armorPenLvl / 3;
-            currentText.text = "current +" + getpercent2(sim.armorPenLvl) + "%";
+            currentText.text = "current +" + getArmorPercent(sim.armorPenLvl) + "%";
             if (sim.armorPenLvl < 3)
             {
-                nextText.text = "next +" + getpercent2(sim.armorPenLvl + 1) + "%";
+                nextText.text = "next +" + getArmorPercent(sim.armorPenLvl + 1) + "%";
             }
             else
             {
@@ -264,10 +256,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill2.fillAmount = (float)sim.damageLvl / 3;
             fill2.fillAmount = (float)sim.damageLvl / 3;
-            currentText2.text = "current +" + getpercent(sim.damageLvl) + "%";
+            currentText2.text = "current +" + getDamageRangePercent(sim.damageLvl) + "%";
             if (sim.damageLvl < 3)
             {
-                nextText2.text = "next +" + getpercent(sim.damageLvl + 1) + "%";
+                nextText2.text = "next +" + getDamageRangePercent(sim.damageLvl + 1) + "%";
             }
             else
             {
@@ -283,10 +275,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill2.fillAmount = (float)sim.armorLvl / 3;
             fill2.fillAmount = (float)sim.armorLvl / 3;
-            currentText2.text = "current +" + getpercent2(sim.armorLvl) + "%";
+            currentText2.text = "current +" + getArmorPercent(sim.armorLvl) + "%";
             if (sim.armorLvl < 3)
             {
-                nextText2.text = "next +" + getpercent2(sim.armorLvl + 1) + "%";
+                nextText2.text = "next +" + getArmorPercent(sim.armorLvl + 1) + "%";
             }
             else
             {
@@ -302,10 +294,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill2.fillAmount = (float)sim.rangeLvl / 3;
             fill2.fillAmount = (float)sim.rangeLvl / 3;
-            currentText2.text = "current +" + getpercent(sim.rangeLvl) + "%";
+            currentText2.text = "current +" + getDamageRangePercent(sim.rangeLvl) + "%";
             if (sim.rangeLvl < 3)
             {
-                nextText2.text = "next +" + getpercent(sim.rangeLvl + 1) + "%";
+                nextText2.text = "next +" + getDamageRangePercent(sim.rangeLvl + 1) + "%";
             }
             else
             {
@@ -321,10 +313,10 @@ public class UpgradePanel : MonoBehaviour
         {
             smallFill2.fillAmount = (float)sim.armorPenLvl / 3;
             fill2.fillAmount = (float)sim.armorPenLvl / 3;
-            currentText2.text = "current +" + getpercent2(sim.armorPenLvl) + "%";
+            currentText2.text = "current +" + getArmorPercent(sim.armorPenLvl) + "%";
             if (sim.armorPenLvl < 3)
             {
-                nextText2.text = "next +" + getpercent2(sim.armorPenLvl + 1) + "%";
+                nextText2.text = "next +" + getArmorPercent(sim.armorPenLvl + 1) + "%";
             }
             else
             {
@@ -380,7 +372,7 @@ public class UpgradePanel : MonoBehaviour
     /// <summary>
     /// Percent bonus for damage and range at levels 0 to 3. Any level outside that range shows 0.
     /// </summary>
-    private int getpercent(int i)
+    private int getDamageRangePercent(int i)
     {
         switch (i)
         {
@@ -399,7 +391,7 @@ public class UpgradePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Alternative 0/10/20/30 table; doit never calls it.
+    /// Alternative 0/10/20/30 table; redraw never calls it.
     /// </summary>
     private int getpercent1(int i)
     {
@@ -423,7 +415,7 @@ public class UpgradePanel : MonoBehaviour
     /// Percent bonus for armor and armor piercing at levels 0 to 3. Any level outside that range
     /// shows 0.
     /// </summary>
-    private int getpercent2(int i)
+    private int getArmorPercent(int i)
     {
         switch (i)
         {
