@@ -31,8 +31,8 @@ public class AITurret : MonoBehaviour {
 		}
 		Turret newTurret = Instantiate (turretPrefab, transform.position, Quaternion.identity);
 		// Turret prefabs face right; the computer's turn to face the player.
-		Vector3 s = newTurret.transform.localScale;
-		newTurret.transform.localScale = new Vector3 (s.x * bm.direction, s.y, s.z);
+		Vector3 scale = newTurret.transform.localScale;
+		newTurret.transform.localScale = new Vector3 (scale.x * bm.direction, scale.y, scale.z);
 		GameManager.Instance.MoveToLayer (newTurret.transform, gameObject.layer);
 		newTurret.SetData (bm);
 		newTurret.AddOrderLayer (increaseOrderLayer);

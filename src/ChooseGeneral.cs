@@ -22,23 +22,23 @@ public class ChooseGeneral : MonoBehaviour
     public Transform generalInfo;
     public void ChooseBoss()
     {
-        Transform info = this.generalInfo.GetChild(1);
-        Text generalName = info.GetChild(1).GetComponent<Text>();
-        Text generalInfo = info.GetChild(2).GetComponent<Text>();
-        Button warButton = info.GetChild(0).GetComponent<Button>();
+        Transform infoPanel = this.generalInfo.GetChild(1);
+        Text nameText = infoPanel.GetChild(1).GetComponent<Text>();
+        Text infoText = infoPanel.GetChild(2).GetComponent<Text>();
+        Button warButton = infoPanel.GetChild(0).GetComponent<Button>();
         // The card's state comes from its label, which GeneralsPanel.OnEnable sets to "Rival" or
         // "Conquered"; any other text keeps the previous conqued value.
         if(unlock.GetComponentInChildren<Text>().text == "Rival")
         {
-            generalInfo.text = this.info;
+            infoText.text = this.info;
             conqued = false;
         }
         else if(unlock.GetComponentInChildren<Text>().text == "Conquered")
         {
-            generalInfo.text = conqueredInfo;
+            infoText.text = conqueredInfo;
             conqued = true;
         }
-        generalName.text = this.generalName;
+        nameText.text = this.generalName;
         arrow();
         if(canWar)
         {

@@ -13,7 +13,7 @@ public class ClosePanel : MonoBehaviour
     public bool igronreScale;
     Vector3 originScale;
     public Image image;
-    float a;
+    float originAlpha;
     void Awake()
     {
         if(!image)
@@ -21,7 +21,7 @@ public class ClosePanel : MonoBehaviour
             image = GetComponent<Image>();
         }
         // The starting alpha is stored so the overlay can be reset after fading to 0.
-        a = image.color.a;
+        originAlpha = image.color.a;
         originScale = panelToClose.transform.localScale;
         transform.localScale = Vector3.one;
     }
@@ -38,10 +38,10 @@ public class ClosePanel : MonoBehaviour
     {
         StartCoroutine(DoIt());
     }
-    void fade(float a)
+    void fade(float alpha)
     {
         // The overlay colour is forced to black; only the alpha is animated.
-        image.color = new Color(0, 0, 0, a);
+        image.color = new Color(0, 0, 0, alpha);
     }
     IEnumerator DoIt()
     {
@@ -64,7 +64,7 @@ public class ClosePanel : MonoBehaviour
         panelToClose.SetActive(false);
         if (image)
         {
-            image.color = new Color(0, 0, 0, a);
+            image.color = new Color(0, 0, 0, originAlpha);
         }
     }
 }

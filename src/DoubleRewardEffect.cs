@@ -47,7 +47,6 @@ public class DoubleRewardEffect : MonoBehaviour
         string oldContent = contentText2.text;
         while(oldContent.Length >0)
         {
-            char tempContent = oldContent[oldContent.Length -1];
             oldContent = oldContent.Remove(oldContent.Length - 1);
             contentText2.text = oldContent;
             yield return new WaitForSecondsRealtime(0.01f);

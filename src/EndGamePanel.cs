@@ -7,13 +7,13 @@ using UnityEngine.UI;
 /// </summary>
 public class EndGamePanel : MonoBehaviour {
     public GameObject victoryImg, defeatImg, chest;
-    int rewardTime;
+    int payoutsLeft;
     public int reward { get; private set; }
     void Awake()
     {
         // Limits GetReward to two payouts, which allows the doubled reward to equal two base
         // grants.
-        rewardTime = 2;
+        payoutsLeft = 2;
     }
 
     public void setdata(bool victory)
@@ -21,7 +21,7 @@ public class EndGamePanel : MonoBehaviour {
         gameObject.SetActive(true);
         // The reward is rolled once per battle; later GetReward calls and labels all use this same
         // value.
-        reward = getReward();
+        reward = rollReward();
         StartCoroutine(openImg(victory));
     }
 
@@ -39,17 +39,17 @@ public class EndGamePanel : MonoBehaviour {
     }
     public void GetReward()
     {
-        if(rewardTime > 0)
+        if(payoutsLeft > 0)
         {
             GameController.Instance.addDiamond(reward);
-            rewardTime--;
+            payoutsLeft--;
         }
     }
     /// <summary>
     /// Random.Range with ints excludes the upper bound, so difficulty 0 gives 3 to 10 and
     /// difficulty 3 gives 35 to 49; any other difficulty gives 0.
     /// </summary>
-    int getReward()
+    int rollReward()
     {
         switch(GameController.Instance.difficulty)
         {

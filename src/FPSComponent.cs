@@ -22,12 +22,12 @@ public class FPSComponent : MonoBehaviour
 			int frameCount = Time.frameCount - lastFrameCount;
 
 			// Real frames per real second over the sampled interval.
-			int targetFrameRate = Mathf.RoundToInt (frameCount / timeSpan);
+			int measuredFps = Mathf.RoundToInt (frameCount / timeSpan);
 
-			if (targetFrameRate != 0) {
+			if (measuredFps != 0) {
 				// Stores 70 divided by the measured rate, not the rate itself; 35 fps gives 2. The
 				// zero check avoids dividing by zero.
-				FramesPerSec = 70 / targetFrameRate;
+				FramesPerSec = 70 / measuredFps;
 
 			}
 

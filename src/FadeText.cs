@@ -22,8 +22,7 @@ public class FadeText : MonoBehaviour
         {
             alpha -= 0.01f;
             // The colour is reset to white. Only alpha carries over.
-            Color tmp = new Color(1, 1, 1, alpha);
-            textRef.color = tmp;
+            textRef.color = new Color(1, 1, 1, alpha);
         }
     }
 }

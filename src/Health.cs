@@ -18,7 +18,7 @@ public class Health : MonoBehaviour {
     {
         // Keeps the current ratio plus 10%, capped at max. For example, 500/1000 becomes max 2000
         // and health 1200.
-        float cur = (float)health / (float)maxHealth;
+        float cur = (float)health / maxHealth;
         maxHealth += 1000;
         float val = maxHealth * (cur + 0.1f);
         if (val > maxHealth)

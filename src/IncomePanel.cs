@@ -17,7 +17,7 @@ public class IncomePanel : MonoBehaviour
     void show()
     {
         // The fill is the level divided by 3, e.g. level 2 fills to 0.67.
-        smallFill.fillAmount = (float)(GameManager.Instance.bases[0].incomeLvl) / 3f;
+        smallFill.fillAmount = GameManager.Instance.bases[0].incomeLvl / 3f;
         fill.fillAmount = smallFill.fillAmount;
         if(GameManager.Instance.bases[0].incomeLvl == 0)
         {
@@ -47,8 +47,8 @@ public class IncomePanel : MonoBehaviour
     {
         // UpgradeIncome returning false is treated as not enough gold, so the gold counter is
         // flashed.
-        bool check = GameManager.Instance.bases[0].UpgradeIncome();
-        if(check)
+        bool upgraded = GameManager.Instance.bases[0].UpgradeIncome();
+        if(upgraded)
         {
             show();
         }

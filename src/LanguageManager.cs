@@ -23,15 +23,15 @@ public class LanguageManager : MonoBehaviour
 	{
         // When no text assets are found, Start returns early and datas stays null, so callers must
         // check it.
-        UnityEngine.Object[] file = Resources.LoadAll("Languages", typeof(TextAsset));
+        UnityEngine.Object[] files = Resources.LoadAll("Languages", typeof(TextAsset));
 
-        if (file.Length == 0) return;
+        if (files.Length == 0) return;
 
         datas = new List<LanguageData>();
 
-        foreach (var f in file)
+        foreach (var asset in files)
         {
-            datas.Add(new LanguageData(f as TextAsset));
+            datas.Add(new LanguageData(asset as TextAsset));
         }
     }
 
@@ -48,13 +48,13 @@ public class LanguageManager : MonoBehaviour
             this.data = new Dictionary<string, string>();
 
             // Splits on any line ending, so a file saved on another platform reads the same.
-            string[] data = asset.text.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
+            string[] lines = asset.text.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
-            foreach (string d in data)
+            foreach (string line in lines)
             {
-                if (!d.Contains("|")) continue;
+                if (!line.Contains("|")) continue;
 
-                string[] keyValue = d.Split(new string[] { "|" }, StringSplitOptions.None);
+                string[] keyValue = line.Split(new string[] { "|" }, StringSplitOptions.None);
                 // Text after a second "|" is dropped, and a repeated key throws from
                 // Dictionary.Add and stops loading.
                 this.data.Add(keyValue[0], keyValue[1]);

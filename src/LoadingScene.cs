@@ -24,8 +24,8 @@ public class LoadingScene : MonoBehaviour {
 		// Truncates toward zero, so 0.999 shows 99% and only 1.0 shows 100%.
 		progessText.text = (int)(progress * 100) + "%";
 	}
-	void fading(float a) {
-		bg.color = new Color(0, 0, 0, a);
+	void fading(float alpha) {
+		bg.color = new Color(0, 0, 0, alpha);
 	}
 	
 }

@@ -13,16 +13,16 @@ public class Ranking : MonoBehaviour
         Instance = this;
     }
 
-    public void AddScore(int score, int difficult)
+    public void AddScore(int score, int difficulty)
     {
-        int high = GetHighScore(difficult);
+        int high = GetHighScore(difficulty);
         // A lower score counts as better. A stored 0 means no score yet, so any score replaces it.
         if (high == 0 || score < high)
-            PlayerPrefs.SetInt("HighScore" + difficult, score);
+            PlayerPrefs.SetInt("HighScore" + difficulty, score);
     }
 
-    public int GetHighScore(int difficult)
+    public int GetHighScore(int difficulty)
     {
-        return PlayerPrefs.GetInt("HighScore" + difficult);
+        return PlayerPrefs.GetInt("HighScore" + difficulty);
     }
 }

@@ -19,12 +19,12 @@ public class SoundAndMusicSetting : MonoBehaviour {
 		});
 		// A stored value of 1 means muted, so the toggle is on for any other value, including
 		// missing keys (0).
-		int m = PlayerPrefs.GetInt("MuteMusic");
-		int s = PlayerPrefs.GetInt("MuteEffect");
+		int muteMusic = PlayerPrefs.GetInt("MuteMusic");
+		int muteEffect = PlayerPrefs.GetInt("MuteEffect");
 		// Setting isOn after the listeners fires them, which applies the saved mute state to
 		// SoundManager.
-		musicToggle.isOn = m == 1 ? false : true;
-		soundToggle.isOn = s == 1 ? false : true;
+		musicToggle.isOn = muteMusic != 1;
+		soundToggle.isOn = muteEffect != 1;
 	}
 
 	public void music(bool on) {

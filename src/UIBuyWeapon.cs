@@ -17,7 +17,7 @@ public class UIBuyWeapon : MonoBehaviour {
 	/// Hides every weapon card so a later Show for an age with fewer turrets leaves no stale cards.
 	/// </summary>
 	void OnDisable () {
-		foreach(var wps in weaponsUI)
-			wps.gameObject.SetActive(false);
+		foreach(var weaponUI in weaponsUI)
+			weaponUI.gameObject.SetActive(false);
 	}
 }
