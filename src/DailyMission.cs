@@ -34,7 +34,7 @@ public class DailyMission : MonoBehaviour {
 		StopAllCoroutines ();
 		// Ticks divided by 864,000,000,000 (ticks per day) gives a whole day number. It is
 		// compared with the completion day saved in "MissionToday".
-		today = System.DateTime.Now.Ticks / 864000000000L;
+		today = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerDay;
 		day = PlayerPrefs.GetInt ("MissionToday");
 		// The mission was already completed today, so the fields keep whatever they hold and
 		// nothing is loaded or generated.
