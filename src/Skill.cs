@@ -79,7 +79,8 @@ public class Skill : MonoBehaviour
 
     IEnumerator DeadRay()
     {
-        // hitSoldiers makes sure each soldier is hit only once, however many frames the ray overlaps it.
+        // hitSoldiers makes sure each soldier is hit only once, however many frames the ray
+        // overlaps it.
         List<Soldier> hitSoldiers = new List<Soldier>();
         Transform dr = Instantiate(deadRay, new Vector3(-8.8f * direction, 0, 0), Quaternion.identity);
         int dmg = dr.GetComponent<SkillEffect>().d;
